@@ -1,0 +1,7 @@
+/// <summary>
+/// Implemented by objects that react to an interaction.
+/// </summary>
+public interface IInteractionableObject
+{
+    void InteractionEvent();
+}

@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+
+public class ServerPiece : MonoBehaviour
+{
+    [SerializeField]
+    private int spID;
+    public int ID { get { return spID; } }
+
+    private ServerPieceInformation ServerPieceInfo;
+    public ServerPieceInformation Information { get { return ServerPieceInfo; } }
+
+    public Sprite NormalSprite;
+    public Sprite ActiveSprite;
+
+    void OnEnable()
+    {
+        //현재 서버와 선택한 아이콘의 정보가 일치하는지 확인
+        try
+        {
+            ServerPieceInfo = PlaySystem.Component.ServerComponent.Information.ServerPiecesInfo[ID];
+        }
+        catch (Exception)
+        {
+            UnityEngine.Debug.Log("ID Match Error");
+            ServerPieceInfo = new ServerPieceInformation();
+        }
+
+        if (ServerPieceInfo.collectCharacter != Player.CharacterType.Unoffered)
+        {
+            gameObject.GetComponent<SpriteRenderer>().color = new Color(255f, 255f, 255f, 0f) / 255f;
+        }
+        else
+        {
+            gameObject.GetComponent<SpriteRenderer>().color = new Color(255f, 255f, 255f, 255f) / 255f;
+        }
+
+        gameObject.GetComponent<SpriteRenderer>().sprite = NormalSprite;
+    }
+
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (ServerPieceInfo.collectCharacter == Player.CharacterType.Unoffered && collision.gameObject.CompareTag("Player"))
+        {
+            ServerPieceInfo.collectCharacter = PlaySystem.Component.CurrentCharacterType;
+
+            if (EditSystem.EditAndSaveBit == false)
+            {
+                PlaySystem.Component.ServerInformationModify(ServerInformation.OffsetType.ServerPiece, ID, ServerPieceInfo);
+            }
+
+            AudioSystem.Component.AudioAllocation(AudioSystem.ChannelType.SFX_Other, AudioSystem.SourceType.ServerPieceCollect);
+
+            gameObject.GetComponent<SpriteRenderer>().sprite = ActiveSprite;
+            gameObject.GetComponent<SpriteRenderer>().color = new Color(255f, 255f, 255f, 0f) / 255f;
+
+            UISystem.Component.EventOperation(UISystem.Type.Notification, NotificationUISystem.NotificationType.ServerPieceCollect);
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Button in the clear-file confirmation; WriteOn cancels and WriteOff clears.
+/// </summary>
+public class WriteOffCheckWindowButton : SelectOptionUI
+{
+    public enum Option
+    {
+        WriteOn,
+        WriteOff
+    }
+
+    public GameObject SelectEffect;
+    public Option option;
+
+    public override void OnSelectEvent()
+    {
+        SelectEffect.SetActive(true);
+    }
+
+    public override void OffSelectEvent()
+    {
+        SelectEffect.SetActive(false);
+    }
+
+    public override void OnClickEvent()
+    {
+        switch (option)
+        {
+            case Option.WriteOn:
+                UISystem.Component.EventOperation(UISystem.Type.WriteOffCheck, false);
+                break;
+            case Option.WriteOff:
+                // Replaces the current file's record with a fresh standard one and writes it
+                // before the file list is refreshed.
+                TeldelorSystem.Component.CurrentFileInformation = new FileInformation(TeldelorSystem.Component.CurrentFile, TeldelorSystem.PlayFormulaType.Standard, false, false, 0, false);
+                TeldelorSystem.Component.FileModifyToFileInformation();
+
+                // Refreshes the file selection UI so it shows the cleared file.
+                UISystem.Component.EventOperation(UISystem.Type.FileSelect, UISystem.Type.FileOptionSelect, TeldelorSystem.Component.CurrentFile, TeldelorSystem.Component.CurrentPlayFormula, false);
+
+                // The confirmation closes last, after the data and list are updated.
+                UISystem.Component.EventOperation(UISystem.Type.WriteOffCheck, false);
+                break;
+        }
+    }
+}
