@@ -226,7 +226,7 @@ public class ParticleSystem : MonoBehaviour
         ParticleInstance.ParticleTF.position = DrawPosition;
         ParticleInstance.ParticleTF.localScale = ParticleScale * ParticleScaleRatio;
         // The longer axis picks the residual type, and a tie chooses vertical.
-        ParticleInstance.Initialize((int)(residualDelay * SinabroSystem.FrameRate), ParticleScale.x > ParticleScale.y ? Particle.ResidualType.TeleportHorizon : Particle.ResidualType.TeleportVertical);
+        ParticleInstance.Initialize((int)(residualDelay * SinabroSystem.FrameRate), ParticleScale.x > ParticleScale.y ? Particle.ResidualType.YSize : Particle.ResidualType.XSize);
     }
 
 

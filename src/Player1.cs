@@ -83,7 +83,7 @@ public class Player1 : PlayerJumpable
             AudioSystem.Component.AudioAllocation(AudioSystem.ChannelType.SFX_Player, AudioSystem.SourceType.PlayerJump);
         }
 
-        if (CeilBoxRay.RayState == PlayerJumpable.RayIsPlayerCollidedOrNot.Collided) jumpCount = jumpMaxCount;
+        if (CeilBoxRay.RayState == BoxRay.RayOption.Enter) jumpCount = jumpMaxCount;
         if (jumpCount < jumpMaxCount)
         {
             // The gravity magnitude is added so that, after Gravity() runs this frame, the net

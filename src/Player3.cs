@@ -229,7 +229,7 @@ public class Player3 : PlayerJumpable
 		}
 
 		// 上ヒットしたとき
-		if ( PlayerJumpable.CeilBoxRay.RayState == Ray.RayStateName.Detect ) {
+		if ( PlayerJumpable.CeilBoxRay.RayState == BoxRay.RayOption.Enter ) {
 			jumpCount = jumpMaxCount;
 		}
 
@@ -259,7 +259,7 @@ public class Player3 : PlayerJumpable
 
 		// Swap needs a block ahead on the move axis and no reversal in the previous frame.
 		if ( isGetKeyDown[KeyCode.Space] && SkillUsePossible
-				&& PushBoxRay.RayState == Ray.RayStateName.Detect && !evePushCondition) {
+				&& PushBoxRay.RayState == BoxRay.RayOption.Enter && !evePushCondition) {
 
 			// 軸交換
 			MoveAxis ^= 1;
@@ -304,7 +304,7 @@ public class Player3 : PlayerJumpable
 	/// </summary>
 	/// <param name="cVelocity">現在速度</param>
 	private void Push(ref float cVelocity) {
-		if ( PintBoxRay.RayState == Ray.RayStateName.Detect ) {
+		if ( PintBoxRay.RayState == BoxRay.RayOption.Enter ) {
 			// Touching a block ahead flips both the move velocity and facing, bouncing the player
 			// back.
 			Reverse(ref axisCurrentVelocity[MoveAxis], ref axisFixGazeDirection[MoveAxis]);

@@ -192,7 +192,7 @@ public class Player7 : PlayerJumpable
         }
 
         // 上ヒットしたとき
-        if ( PlayerJumpable.CeilBoxRay.RayState == Ray.RayStateName.Detect) {
+        if ( PlayerJumpable.CeilBoxRay.RayState == BoxRay.RayOption.Enter) {
             jumpCount = jumpMaxCount;
         }
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using static PlaySystem;
 
 using static Player;
-using static CameraController;
 
 public class Player8 : Player
 {

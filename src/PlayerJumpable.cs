@@ -137,7 +137,7 @@ public class PlayerJumpable : Player
         // Jump 가능 조건 체크.
         // Jump 가능한 방향이 물체에 인식이 되었을 경우
         // 전 프레임의 방향에 대한 Jump 가능 조건 체크. (-1 또는 1)
-        if (JumpBoxRay.RayState == BoxRay.RayStateType.empty &&
+        if (JumpBoxRay.RayState == BoxRay.RayOption.Enter &&
             (cVelocity * gDirection) >= -0.01f)
         {
             // 점프 방향 체크 (위쪽 체크)
@@ -150,7 +150,7 @@ public class PlayerJumpable : Player
         }
 
         // 착지 체크
-        if (LandBoxRay.RayState == BoxRay.RayStateType.empty)
+        if (LandBoxRay.RayState == BoxRay.RayOption.Enter)
         {
             isJumpReservationPossible = true;
             IsJumping = false;

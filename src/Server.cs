@@ -5,7 +5,6 @@ using UnityEngine;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
-using static Melmedex.WindowAPIDefine;
 
 using static Player;
 

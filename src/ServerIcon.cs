@@ -52,8 +52,8 @@ public class ServerIcon : SelectOptionUI
             index++;
         }
 
-        // PropagandaSite keeps its effect as authored; every other icon starts unhighlighted.
-        if (currentServer != ServerSystem.ServerTable.PropagandaSite)
+        // The special server 공 keeps its effect as authored; every other icon starts unhighlighted.
+        if (currentServer != ServerSystem.ServerTable.공)
         {
             OffSelectEvent();
         }

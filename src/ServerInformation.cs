@@ -7,7 +7,6 @@ using System;
 
 using UnityEngine;
 
-using static Melmedex.WindowAPIDefine;
 
 using static Player;
 
@@ -17,7 +16,7 @@ using static ServerSystem;
 
 [Serializable]// 직렬화
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-public struct ServerInformation
+public class ServerInformation
 {
     public enum OffsetType
     {
@@ -47,4 +46,18 @@ public struct ServerInformation
 
     public Dictionary<int, long> RouterPointsCursor;
     public Dictionary<int, RouterPointInformation> RouterPointsInfo;
+
+    public ServerInformation()
+    {
+        this.RepresentCharacter = Player.CharacterType.Unoffered;
+        this.StartPosition = new LVector2(0.0f, 0.0f);
+        this.StartAreaID = 0;
+        this.AreasInfo = new Dictionary<int, AreaInformation>();
+        this.ServerPiecesCursor = new Dictionary<int, long>();
+        this.ServerPiecesInfo = new Dictionary<int, ServerPieceInformation>();
+        this.ChangePointsCursor = new Dictionary<int, long>();
+        this.ChangePointsInfo = new Dictionary<int, ChangePointInformation>();
+        this.RouterPointsCursor = new Dictionary<int, long>();
+        this.RouterPointsInfo = new Dictionary<int, RouterPointInformation>();
+    }
 }

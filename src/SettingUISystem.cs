@@ -194,7 +194,7 @@ public class SettingUISystem : ParticularUISystem
     {
         // Settings are persisted before the window is closed, so every exit through Escape saves
         // them.
-        TeldelorSystem.Component.FileModifyToSettingInformation();
+        SinabroSystem.Component.FileModifyToSettingInformation();
         UISystem.Component.EventOperation(this.UISystemType, false);
     }
 

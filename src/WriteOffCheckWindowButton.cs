@@ -35,11 +35,11 @@ public class WriteOffCheckWindowButton : SelectOptionUI
             case Option.WriteOff:
                 // Replaces the current file's record with a fresh standard one and writes it
                 // before the file list is refreshed.
-                TeldelorSystem.Component.CurrentFileInformation = new FileInformation(TeldelorSystem.Component.CurrentFile, TeldelorSystem.PlayFormulaType.Standard, false, false, 0, false);
-                TeldelorSystem.Component.FileModifyToFileInformation();
+                SinabroSystem.Component.CurrentFileInformation = new FileInformation(SinabroSystem.Component.CurrentFile, SinabroSystem.PlayFormulaType.Standard, false, false, 0, false);
+                SinabroSystem.Component.FileModifyToFileInformation();
 
                 // Refreshes the file selection UI so it shows the cleared file.
-                UISystem.Component.EventOperation(UISystem.Type.FileSelect, UISystem.Type.FileOptionSelect, TeldelorSystem.Component.CurrentFile, TeldelorSystem.Component.CurrentPlayFormula, false);
+                UISystem.Component.EventOperation(UISystem.Type.FileSelect, UISystem.Type.FileOptionSelect, SinabroSystem.Component.CurrentFile, SinabroSystem.Component.CurrentPlayFormula, false);
 
                 // The confirmation closes last, after the data and list are updated.
                 UISystem.Component.EventOperation(UISystem.Type.WriteOffCheck, false);
