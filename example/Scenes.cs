@@ -1,0 +1,157 @@
+// Scene builders: each makes only the objects and inspector values that the scripts look up.
+// Creation order is Awake order.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using static Build;
+
+public static partial class Scenes
+{
+    public const string Intro = "Intro";
+
+    public static void Register()
+    {
+        Host.RegisterScene(Intro, () => Make<IntroSystem>("IntroSystem"));
+        Host.RegisterScene("InitialScene", InitialScene);
+        Host.RegisterScene("SelectServer", SelectServer);
+        Host.RegisterScene("LoadServer", LoadServer);
+        foreach (string server in ServerSystem.ServerName.Values)
+            Host.RegisterScene(server, ServerScene);
+    }
+
+    /// <summary>SceneSystem, SinabroSystem and AudioSystem: kept across scenes once the first copies are reserved.</summary>
+    static void Systems()
+    {
+        var scene = Make<SceneSystem>("SceneSystem");
+        scene.LoadingUI = Make("LoadingUI", scene.transform, ui: true);
+        scene.LoadingImage = Make<Image>("LoadingImage", scene.LoadingUI.transform, ui: true);
+
+        Make<SinabroSystem>("SinabroSystem");
+
+        var audio = Make<AudioSystem>("AudioSystem");
+        Array types = Enum.GetValues(typeof(AudioSystem.SourceType));
+        audio.AudioClips = new AudioClip[types.Length];
+        foreach (AudioSystem.SourceType type in types)
+            audio.AudioClips[(int)type] = Clip(type.ToString());
+        foreach (AudioSystem.ChannelType type in Enum.GetValues(typeof(AudioSystem.ChannelType)))
+        {
+            var channel = Make<AudioChannel>(type.ToString(), audio.transform);
+            channel.type = type;
+            for (int i = 0; i < 3; i++) Make<AudioSource>("Source" + i, channel.transform);
+        }
+    }
+
+    static void InitialScene()
+    {
+        Systems();
+        Make<KeyReceiveSystem>("KeyReceiveSystem");
+
+        Transform ui = Make<UISystem>("UISystem", ui: true).transform;
+
+        var check = Panel<InitialCheckUISystem>(ui, UISystem.Type.InitialCheck, initialSelect: true);
+        Label(Window(check), "Press Space");
+
+        var initial = Panel<InitialSelectUISystem>(ui, UISystem.Type.InitialSelect);
+        Options<InitialSelectWindowButton>(initial, Window(initial), 5, (b, i) =>
+        {
+            b.option = (InitialSelectWindowButton.Option)i;
+            Label(b.transform, b.option.ToString());
+        });
+
+        SettingWindow(ui);
+
+        var files = Panel<FileSelectUISystem>(ui, UISystem.Type.FileSelect);
+        files.IconListTransform = Make("IconList", Window(files), ui: true).transform;
+        Options<FileIcon>(files, files.IconListTransform, 8, (icon, i) =>
+        {
+            icon.FileText = Label(icon.transform, "");
+            icon.ProgressImage = Make<Image>("Progress", icon.transform, ui: true);
+            icon.PlayFomulaImage = Make<Image>("PlayFomula", icon.transform, ui: true);
+        });
+
+        var option = Panel<FileOptionSelectUISystem>(ui, UISystem.Type.FileOptionSelect);
+        option.FileTypeText = Label(Window(option), "", "FileType");
+        option.ButtonListTransform = Make("ButtonList", Window(option), ui: true).transform;
+        var optionButtons = Options<FileOptionSelectWindowButton>(option, option.ButtonListTransform, 3, (b, i) =>
+        {
+            b.option = (FileOptionSelectWindowButton.Option)i;
+            Label(b.transform, b.option.ToString());
+        });
+        // Generate stands alone; WriteOn and WriteOff link to each other.
+        optionButtons[0].DownSelectOption = null;
+        optionButtons[1].UpSelectOption = null;
+
+        var formula = Panel<PlayFomulaSelectUISystem>(ui, UISystem.Type.PlayFomulaSelect);
+        Options<PlayFomulaSelectWindowButton>(formula, Window(formula), 3, (b, i) =>
+        {
+            b.playFomula = (SinabroSystem.PlayFormulaType)i;
+            Label(b.transform, b.playFomula.ToString());
+        });
+
+        var writeOff = Panel<WriteOffCheckUISystem>(ui, UISystem.Type.WriteOffCheck);
+        Options<WriteOffCheckWindowButton>(writeOff, Window(writeOff), 2, (b, i) =>
+        {
+            b.option = (WriteOffCheckWindowButton.Option)i;
+            Label(b.transform, b.option.ToString());
+        }, column: false);
+
+        var camera = Make<InitialSceneCamera>("InitialSceneCamera");
+        camera.Sceneries = new Transform[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var scenery = Make<SpriteRenderer>("Scenery" + i, camera.transform);
+            scenery.sprite = Blank("Scenery", 19.2f, 10.8f);
+            camera.Sceneries[i] = scenery.transform;
+        }
+    }
+
+    /// <summary>The settings window: one button per option, each with its property but Language.</summary>
+    static void SettingWindow(Transform ui)
+    {
+        var setting = Panel<SettingUISystem>(ui, UISystem.Type.Setting);
+        Options<SettingWindowButton>(setting, Window(setting), 6, (b, i) =>
+        {
+            b.option = (SettingWindowButton.Option)i;
+            Label(b.transform, b.option.ToString());
+            switch (b.option)
+            {
+                case SettingWindowButton.Option.MusicVolume:
+                    var music = Make<MusicVolumeProperty>("Property", b.transform, ui: true);
+                    music.SelectEffect = Effect(music.transform);
+                    music.VolumeBarNavigation = Make("Marker", music.transform, ui: true).GetComponent<RectTransform>();
+                    b.SettingProperty = music;
+                    break;
+                case SettingWindowButton.Option.SFXVolume:
+                    var sfx = Make<SFXVolumeProperty>("Property", b.transform, ui: true);
+                    sfx.SelectEffect = Effect(sfx.transform);
+                    sfx.VolumeBarNavigation = Make("Marker", sfx.transform, ui: true).GetComponent<RectTransform>();
+                    b.SettingProperty = sfx;
+                    break;
+                case SettingWindowButton.Option.WindowMode:
+                    var window = Make<WindowModeProperty>("Property", b.transform, ui: true);
+                    window.SelectEffect = Effect(window.transform);
+                    window.CheckEffect = Effect(window.transform, "CheckEffect");
+                    b.SettingProperty = window;
+                    break;
+                case SettingWindowButton.Option.ParticleEffect:
+                    var particle = Make<ParticleEffectProperty>("Property", b.transform, ui: true);
+                    particle.SelectEffect = Effect(particle.transform);
+                    particle.CheckEffect = Effect(particle.transform, "CheckEffect");
+                    b.SettingProperty = particle;
+                    break;
+                case SettingWindowButton.Option.ColorExpress:
+                    var color = Make<ColorExpressProperty>("Property", b.transform, ui: true);
+                    color.SelectEffect = Effect(color.transform);
+                    color.CheckEffect = Effect(color.transform, "CheckEffect");
+                    b.SettingProperty = color;
+                    break;
+            }
+        });
+    }
+
+    static void SelectServer() { }
+
+    static void LoadServer() { }
+
+    static void ServerScene() { }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+/// <summary>Plays the example program in a fresh process with a key script and a fresh save folder.</summary>
+public sealed class Game
+{
+    public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+    public string Output { get; private set; }
+
+    /// <summary>Title keys that reach the initial menu: the intro's 180 frames, then the notice.</summary>
+    public const string ToMenu = "wait 181\nSpace\n";
+
+    /// <summary>From the menu: a new slot 1 with the Standard formula, then the SelectServer scene.</summary>
+    public const string NewSlot = ToMenu + "Space\nSpace\nSpace\nDownArrow\nSpace\nwait 30\n";
+
+    public Game Play(string script)
+    {
+        string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "example.exe");
+        var start = new ProcessStartInfo("mono", "\"" + exe + "\"")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false,
+            StandardOutputEncoding = Encoding.UTF8,
+        };
+        start.EnvironmentVariables["PERSISTENT_DATA_PATH"] = DataPath;
+        start.EnvironmentVariables["MONO_IOMAP"] = "all";
+        using (Process process = Process.Start(start))
+        {
+            var error = process.StandardError.ReadToEndAsync();
+            var stdin = new StreamWriter(process.StandardInput.BaseStream, new UTF8Encoding(false));
+            stdin.Write(script.Replace("\r", ""));
+            stdin.Close();
+            Output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            Assert.True(process.ExitCode == 0, error.Result);
+        }
+        Assert.DoesNotContain("Exception", Output);
+        return this;
+    }
+
+    /// <summary>The blocks printed by each `show`, in order.</summary>
+    public string[] Shows { get { return Output.Split(new[] { "== scene " }, StringSplitOptions.None).Skip(1).ToArray(); } }
+
+    public string LastShow { get { return Shows.Last(); } }
+
+    /// <summary>The line of a `show` block for the object at this path (null when it is not active).</summary>
+    public static string Line(string show, string path)
+    {
+        return show.Split('\n').FirstOrDefault(l => l.StartsWith(path + " pos="));
+    }
+}
