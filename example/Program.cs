@@ -74,7 +74,7 @@ public static class Program
                     case Image image: line.Append($" fill={image.fillAmount:0.###}{Tint(image.color)}"); break;
                     case SpriteRenderer sr when sr.enabled: line.Append($" sprite={sr.sprite?.name}{Tint(sr.color)}{(sr.flipX ? " flipX" : "")}{(sr.flipY ? " flipY" : "")}"); break;
                     case UnityEngine.Tilemaps.Tilemap map: line.Append($" tint={map.color}"); break;
-                    case AudioSource source when source.isPlaying: line.Append($" plays={source.clip.name} volume={source.volume:0.##}"); break;
+                    case AudioSource source: line.Append($"{(source.isPlaying ? " plays=" + source.clip.name : "")} volume={source.volume:0.##}"); break;
                     case Rigidbody2D body: line.Append($" velocity=({body.velocity.x:0.##},{body.velocity.y:0.##})"); break;
                     case MonoBehaviour mb when !mb.enabled: line.Append($" {mb.GetType().Name}:off"); break;
                 }
