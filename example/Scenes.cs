@@ -149,9 +149,53 @@ public static partial class Scenes
         });
     }
 
-    static void SelectServer() { }
+    /// <summary>The server map: icons in a row, router lines between neighbours, background strips.</summary>
+    static void SelectServer()
+    {
+        Make<ServerSystem>("ServerSystem");
+        Transform ui = Make<UISystem>("UISystem", ui: true).transform;
+        // Icons wake before the panel: their Awake clears every highlight, then the panel lights the current one.
+        var list = Make("IconList", ui: true).transform;
+        var icons = Options<ServerIcon>(null, list, ServerSystem.ServerName.Count, (icon, i) =>
+        {
+            icon.currentServer = (ServerSystem.ServerTable)i;
+            icon.ServerType = Label(icon.transform, "");
+            icon.CollectedCharacters = new Image[3];
+            for (int j = 0; j < 3; j++)
+                icon.CollectedCharacters[j] = Make<Image>("Piece" + j, icon.transform, j * 30, -60, true);
+        }, column: false);
+        // The special server keeps its effect as authored: off.
+        icons[icons.Count - 1].SelectEffect.SetActive(false);
+        var select = Make<ServerSelectUISystem>("ServerSelect", ui: true);
+        list.parent = select.transform;
+        select.transform.parent = ui;
+        select.UISystemType = UISystem.Type.ServerSelect;
+        select.isSelectable = true;
+        select.initialSelect = true;
+        select.BasicSelectOption = icons[0];
 
-    static void LoadServer() { }
+        for (int i = 0; i + 2 < icons.Count; i++)
+        {
+            var line = Make<RouterLine>("RouterLine" + i, list, i * 200 + 100, 0, true);
+            line.TransmitServerType1 = icons[i].currentServer;
+            line.TransmitServerType2 = icons[i + 1].currentServer;
+            Make<Image>("Line", line.transform, ui: true);
+        }
 
-    static void ServerScene() { }
+        Make<KeyReceiveSystem>("KeyReceiveSystem");
+        Make<SelectServerSceneCamera>("SelectServerSceneCamera");
+        var curator = Make<PacketStripCurator>("PacketStripCurator");
+        curator.PacketStripModel = Prefab(curator.transform, "PacketStrip", typeof(PacketStrip), typeof(Rigidbody2D), typeof(SpriteRenderer));
+    }
+
+    /// <summary>A template object under an inactive Prefabs child, so pools skip it and it stays with its owner.</summary>
+    static GameObject Prefab(Transform owner, string name, params Type[] components)
+    {
+        Transform prefabs = owner.Find("Prefabs") ?? Make("Prefabs", owner).transform;
+        prefabs.gameObject.SetActive(false);
+        GameObject model = Make(name, prefabs);
+        foreach (Type type in components) model.AddComponent(type);
+        if (model.GetComponent<SpriteRenderer>() != null) model.GetComponent<SpriteRenderer>().sprite = Blank(name, 0.2f, 0.2f);
+        return model;
+    }
 }

@@ -49,9 +49,22 @@ public sealed class Game
 
     public string LastShow { get { return Shows.Last(); } }
 
+    /// <summary>The position printed on a `show` line.</summary>
+    public static (float x, float y) Pos(string line)
+    {
+        int start = line.IndexOf(" pos=(") + 6, end = line.IndexOf(')', start);
+        string[] parts = line.Substring(start, end - start).Split(',');
+        return (float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));
+    }
+
     /// <summary>The line of a `show` block for the object at this path (null when it is not active).</summary>
     public static string Line(string show, string path)
     {
-        return show.Split('\n').FirstOrDefault(l => l.StartsWith(path + " pos="));
+        return Lines(show, path).FirstOrDefault();
+    }
+
+    public static string[] Lines(string show, string path)
+    {
+        return show.Split('\n').Where(l => l.StartsWith(path + " pos=")).ToArray();
     }
 }

@@ -78,9 +78,11 @@ namespace UnityEngine
         public GameObject(string name = "New Game Object", params Type[] types)
         {
             this.name = name;
+            transform = types.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform();
+            transform.gameObject = this;
+            components.Add(transform);
             Host.Live.Add(this);
             Host.Created(this);
-            transform = types.Contains(typeof(RectTransform)) ? AddComponent<RectTransform>() : AddComponent<Transform>();
             foreach (Type type in types.Where(t => t != typeof(RectTransform)))
                 AddComponent(type);
         }

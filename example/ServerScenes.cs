@@ -1,0 +1,160 @@
+// Scene builders for play: LoadServer (kept into the server scene by LoadSystem) and the server scenes.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Tilemaps;
+using UnityEngine.UI;
+using static Build;
+
+public static partial class Scenes
+{
+    /// <summary>Sets a private [SerializeField] field, as the inspector does.</summary>
+    static void Serialized(Component component, string field, object value)
+    {
+        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
+    }
+
+    static void LoadServer()
+    {
+        Make<LoadSystem>("LoadSystem");
+        Make<KeyReceiveSystem>("KeyReceiveSystem").playFirst = true;
+
+        Transform ui = Make<UISystem>("UISystem", ui: true).transform;
+
+        var esc = Panel<EscMenuUISystem>(ui, UISystem.Type.EscMenu);
+        Options<EscMenuWindowButton>(esc, Window(esc), 3, (b, i) =>
+        {
+            b.option = (EscMenuWindowButton.Option)i;
+            Label(b.transform, b.option.ToString());
+        });
+
+        SettingWindow(ui);
+
+        var record = Panel<FileRecordUISystem>(ui, UISystem.Type.FileRecord);
+        record.ServerPieceStateText = Label(Window(record), "", "ServerPieceState");
+        record.RouterPointStateText = Label(Window(record), "", "RouterPointState");
+        Options<FileRecordWindowButton>(record, Window(record), 2, (b, i) =>
+        {
+            b.option = (FileRecordWindowButton.Option)i;
+            Label(b.transform, b.option.ToString());
+        }, column: false);
+
+        var check = Panel<RecordCheckUISystem>(ui, UISystem.Type.RecordCheck);
+        Options<RecordCheckWindowButton>(check, Window(check), 2, (b, i) =>
+        {
+            b.option = (RecordCheckWindowButton.Option)i;
+            Label(b.transform, b.option.ToString());
+        }, column: false);
+
+        var notification = Make<NotificationUISystem>("Notification", ui, ui: true);
+        notification.UISystemType = UISystem.Type.Notification;
+        foreach (NotificationUISystem.NotificationType type in Enum.GetValues(typeof(NotificationUISystem.NotificationType)))
+        {
+            var window = Make<NotificationWindow>(type.ToString(), notification.transform, ui: true);
+            window.type = type;
+            Label(window.transform, type.ToString());
+        }
+
+        var timer = Panel<TimerUISystem>(ui, UISystem.Type.Timer, selectable: false);
+        Window(timer).gameObject.AddComponent<GridLayoutGroup>();
+        for (int i = 0; i < 3; i++)
+        {
+            var text = Make<Text>("TimerText" + i, Window(timer), ui: true);
+            text.gameObject.AddComponent<TimerText>();
+        }
+
+        var present = Make<PresentCharacterUISystem>("PresentCharacter", ui, ui: true);
+        present.UISystemType = UISystem.Type.PresentCharacter;
+        for (int c = 0; c < Player.CharacterCount; c++)
+        {
+            var window = Make<PresentCharacterWindow>(((Player.CharacterType)c) + "Guide", present.transform, ui: true);
+            window.presentType = (Player.CharacterType)c;
+            foreach (PresentCharacterPage.PresentPageType type in Enum.GetValues(typeof(PresentCharacterPage.PresentPageType)))
+            {
+                var page = Make<PresentCharacterPage>(type + "Page", window.transform, ui: true);
+                page.pageType = type;
+                Make<PresentCharacterElement>("Element", page.transform, ui: true).gameObject.AddComponent<Image>();
+            }
+        }
+
+        var inclusive = Panel<InclusiveChangeUISystem>(ui, UISystem.Type.InclusiveChange);
+        inclusive.IconListTransform = Make("IconList", Window(inclusive), ui: true).transform;
+        Options<CharacterIcon>(inclusive, inclusive.IconListTransform, Player.CharacterCount,
+            (icon, i) => icon.CharacterImage = Make<Image>("CharacterImage", icon.transform, ui: true), column: false);
+
+        var particles = Make<ParticleSystem>("ParticleSystem");
+        particles.ParticleModel = Prefab(particles.transform, "Particle", typeof(Particle), typeof(Rigidbody2D), typeof(SpriteRenderer));
+        var packets = Make<PacketCurator>("PacketCurator");
+        packets.PacketModel = Prefab(packets.transform, "Packet", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Packet));
+        packets.PacketModel.GetComponent<BoxCollider2D>().isTrigger = true;
+        packets.PacketModel.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
+    }
+
+    /// <summary>A solid or trigger box on a tag and layer.</summary>
+    static GameObject Box(string name, Transform parent, float x, float y, float width, float height, string tag, bool trigger = false)
+    {
+        GameObject go = Make(name, parent, x, y);
+        go.tag = tag;
+        go.layer = LayerMask.NameToLayer(tag);
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(width, height);
+        box.isTrigger = trigger;
+        return go;
+    }
+
+    /// <summary>A Platform tilemap with a solid collider: characters stand and walk on it.</summary>
+    static void Platform(Transform parent, string name, float x, float y, float width, float height)
+    {
+        GameObject go = Box(name, parent, x, y, width, height, "Platform");
+        go.AddComponent<Tilemap>();
+        go.AddComponent<Platform>();
+    }
+
+    /// <summary>One builder for every server name; IDs match the standard server files.</summary>
+    static void ServerScene()
+    {
+        GameObject player = Make("Player", null, -12, -8.5f);
+        player.tag = "Player";
+        player.AddComponent<Rigidbody2D>();
+        player.AddComponent<BoxCollider2D>();
+        player.AddComponent<SpriteRenderer>();
+        var sprites = player.AddComponent<PlayerSprites>();
+        sprites.sprites = new Sprite[10];
+        for (int i = 0; i < sprites.sprites.Length; i++) sprites.sprites[i] = Blank("Player" + i);
+        player.AddComponent<CollisionDetector>();
+        foreach (Type type in new[] { typeof(Player1), typeof(Player2), typeof(Player3), typeof(Player4), typeof(Player5), typeof(Player6), typeof(Player7), typeof(Player8) })
+            ((Behaviour)player.AddComponent(type)).enabled = false;
+        Make<SpriteRenderer>("ChangeEffect", player.transform).gameObject.AddComponent<ChangeEffect>();
+        Make<SpriteRenderer>("SkillEffect", player.transform);
+        foreach (BoxRay.RayType type in Enum.GetValues(typeof(BoxRay.RayType)))
+        {
+            var ray = Make<BoxRay>(type + "BoxRay", player.transform);
+            ray.type = type;
+            var box = ray.gameObject.AddComponent<BoxCollider2D>();
+            box.isTrigger = true;
+            box.size = type == BoxRay.RayType.Push || type == BoxRay.RayType.Pint ? new Vector2(1f, 0.9f) : new Vector2(0.9f, 1f);
+        }
+
+        var play = Make<PlaySystem>("PlaySystem");
+        play.PlayerObject = player;
+        play.ServerComponent = play.gameObject.AddComponent<Server>();
+
+        play.Camera = Make<ServerSceneCamera>("ServerSceneCamera");
+        Transform sceneries = Make("Sceneries", play.Camera.transform).transform;
+        foreach (Server.ServerForm form in Enum.GetValues(typeof(Server.ServerForm)))
+            Make<SpriteRenderer>("Scenery" + form, sceneries).sprite = Blank("Scenery" + form, 36, 20);
+
+        var areas = Make<AreaSystem>("AreaSystem");
+        areas.startAreaID = 1;
+        for (int id = 1; id <= 2; id++)
+        {
+            var area = Make<Area>("Area" + id, areas.transform, (id - 1) * 36, 0);
+            Serialized(area, "areaID", id);
+        }
+        Transform area1 = areas.transform.GetChild(0), area2 = areas.transform.GetChild(1);
+        Platform(area1, "Floor", 0, -9.5f, 36, 1);
+        Platform(area1, "Wall", -17.5f, 0, 1, 20);
+        Platform(area2, "Floor", 0, -9.5f, 36, 1);
+        Platform(area2, "Wall", 17.5f, 0, 1, 20);
+    }
+}
