@@ -110,6 +110,17 @@ public static partial class Scenes
         go.AddComponent<Platform>();
     }
 
+    /// <summary>A trigger zone with a sprite and its script; Normal/Active/Unactive sprites are blank placeholders.</summary>
+    static T Zone<T>(string name, Transform parent, float x, float y, float width, float height, string tag = "Untagged") where T : Component
+    {
+        GameObject go = Box(name, parent, x, y, width, height, tag, true);
+        go.AddComponent<SpriteRenderer>();
+        T component = go.AddComponent<T>();
+        foreach (string field in new[] { "NormalSprite", "ActiveSprite", "UnactiveSprite" })
+            typeof(T).GetField(field)?.SetValue(component, Blank(name + field.Replace("Sprite", "")));
+        return component;
+    }
+
     /// <summary>One builder for every server name; IDs match the standard server files.</summary>
     static void ServerScene()
     {
@@ -156,5 +167,22 @@ public static partial class Scenes
         Platform(area1, "Wall", -17.5f, 0, 1, 20);
         Platform(area2, "Floor", 0, -9.5f, 36, 1);
         Platform(area2, "Wall", 17.5f, 0, 1, 20);
+
+        // Room 1: the character picker at the start, a skill zone, a box for Pink, a spike by the wall.
+        Zone<InclusiveChangePoint>("InclusiveChangePoint", area1, -12, -8.5f, 1, 1);
+        Zone<SkillPoint>("SkillPoint", area1, -2, -6, 4, 6);
+        Zone<TeleportBox>("TeleportBox", area1, 3, -6, 1, 1, "TeleportBox");
+        GameObject spike = Box("Spike", area1, -16, -8.75f, 1, 0.5f, "Spike");
+        spike.AddComponent<Tilemap>();
+        spike.AddComponent<Spike>().particularCharacter = Player.CharacterType.Unoffered;
+
+        ProgressPoints(area1, area2);
+        Gimmicks(area1, area2);
     }
+
+    /// <summary>Save, record, change and router points and server pieces.</summary>
+    static partial void ProgressPoints(Transform area1, Transform area2);
+
+    /// <summary>One of each gimmick.</summary>
+    static partial void Gimmicks(Transform area1, Transform area2);
 }
