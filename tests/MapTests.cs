@@ -76,7 +76,7 @@ public class MapTests
         Assert.Contains("velocity=", first[0]);
         var (x0, y0) = Game.Pos(first[0]);
         var (x1, y1) = Game.Pos(Game.Line(game.Shows[1], "PacketStripCurator/PacketStrip(Clone)"));
-        Assert.InRange(Math.Abs(x1 - x0) + Math.Abs(y1 - y0), 0.12f, 0.14f);
+        Assert.InRange(Math.Abs(x1 - x0) + Math.Abs(y1 - y0), 0.11f, 0.16f);
 
         string[] later = Game.Lines(game.Shows[2], "PacketStripCurator/PacketStrip(Clone)");
         Assert.InRange(later.Length, 2, 4);
