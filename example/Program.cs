@@ -1,6 +1,6 @@
 // The host's part: starts at the intro scene, then reads typed lines from standard input.
-//   KEY        press a key (a UnityEngine.KeyCode name) for one frame
-//   hold KEY N hold a key for N frames
+//   KEY        press a key (a UnityEngine.KeyCode name) for one frame; KEY+KEY presses keys together
+//   hold KEY N hold a key (or KEY+KEY) for N frames
 //   wait N     run N frames
 //   show       print the active objects: texts, fill amounts, colours, positions, sounds
 using System;
@@ -32,21 +32,25 @@ public static class Program
                     break;
                 case "hold":
                     int frames = int.Parse(words[2]);
-                    Host.Press(Key(words[1]), frames);
+                    Press(words[1], frames);
                     Run(frames);
                     break;
                 case "show":
                     Show();
                     break;
                 default:
-                    Host.Press(Key(words[0]));
+                    Press(words[0], 1);
                     Run(1);
                     break;
             }
         }
     }
 
-    static KeyCode Key(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }
+    static void Press(string keys, int frames)
+    {
+        foreach (string key in keys.Split('+'))
+            Host.Press((KeyCode)Enum.Parse(typeof(KeyCode), key, true), frames);
+    }
 
     static void Run(int frames)
     {
@@ -66,6 +70,9 @@ public static class Program
             var line = new StringBuilder(Path(go.transform));
             Vector3 p = go.transform.position;
             line.Append($" pos=({p.x:0.##},{p.y:0.##})");
+            if (go.transform.localEulerAngles.z != 0) line.Append($" rot={go.transform.localEulerAngles.z:0.##}");
+            Vector3 s = go.transform.localScale;
+            if (s != Vector3.one) line.Append($" scale=({s.x:0.##},{s.y:0.##})");
             foreach (Component c in go.GetComponents<Component>())
             {
                 switch (c)

@@ -164,14 +164,20 @@ public static partial class Scenes
         }
         Transform area1 = areas.transform.GetChild(0), area2 = areas.transform.GetChild(1);
         Platform(area1, "Floor", 0, -9.5f, 36, 1);
+        Platform(area1, "Ceiling", 0, 9.5f, 36, 1);
+        Platform(area2, "Ceiling", 0, 9.5f, 36, 1);
         Platform(area1, "Wall", -17.5f, 0, 1, 20);
         Platform(area2, "Floor", 0, -9.5f, 36, 1);
         Platform(area2, "Wall", 17.5f, 0, 1, 20);
 
-        // Room 1: the character picker at the start, a skill zone, a box for Pink, a spike by the wall.
+        // Room 1: the character picker at the start, a skill zone, boxes for Pink, a spike by the wall.
         Zone<InclusiveChangePoint>("InclusiveChangePoint", area1, -12, -8.5f, 1, 1);
         Zone<SkillPoint>("SkillPoint", area1, -2, -6, 4, 6);
         Zone<TeleportBox>("TeleportBox", area1, 3, -6, 1, 1, "TeleportBox");
+        Zone<TeleportBox>("TeleportBoxA", area1, -8.5f, -8.5f, 1, 1, "TeleportBox");
+        Zone<TeleportBox>("TeleportBoxB", area1, -4, -8.5f, 1, 1, "TeleportBox");
+        // Room 2: a skill zone by the wall, for turning gravity onto the wall.
+        Zone<SkillPoint>("WallSkillPoint", area2, 15.5f, -6, 3, 6);
         GameObject spike = Box("Spike", area1, -16, -8.75f, 1, 0.5f, "Spike");
         spike.AddComponent<Tilemap>();
         spike.AddComponent<Spike>().particularCharacter = Player.CharacterType.Unoffered;

@@ -17,6 +17,12 @@ public sealed class Game
     /// <summary>From the menu: a new slot 1 with the Standard formula, then the SelectServer scene.</summary>
     public const string NewSlot = ToMenu + "Space\nSpace\nSpace\nDownArrow\nSpace\nwait 30\n";
 
+    /// <summary>From a new slot: into server 하123, standing at the start as Skyblue.</summary>
+    public const string Enter = NewSlot + "Space\nwait 45\n";
+
+    /// <summary>At the start's picker: choose character n (Player.CharacterType order).</summary>
+    public static string Pick(int n) { return "Space\n" + string.Concat(Enumerable.Repeat("RightArrow\n", n)) + "Space\nwait 2\n"; }
+
     public Game Play(string script)
     {
         string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "example.exe");
