@@ -157,9 +157,10 @@ public static partial class Scenes
 
         var areas = Make<AreaSystem>("AreaSystem");
         areas.startAreaID = 1;
-        for (int id = 1; id <= 2; id++)
+        // Rooms 1 and 2 side by side in groups 1 and 2; room 3, above room 2, shares its group.
+        for (int id = 1; id <= 3; id++)
         {
-            var area = Make<Area>("Area" + id, areas.transform, (id - 1) * 36, 0);
+            var area = Make<Area>("Area" + id, areas.transform, id == 1 ? 0 : 36, id == 3 ? 20 : 0);
             Serialized(area, "areaID", id);
         }
         Transform area1 = areas.transform.GetChild(0), area2 = areas.transform.GetChild(1);

@@ -102,9 +102,9 @@ public class PlayTests
     static string Player(string show) { return Game.Line(show, "Player"); }
 
     [Fact]
-    public void CrossingARoomEdgeSwitchesTheAreaAndTheCameraHoldsAtTheRoomCentre()
+    public void CameraHoldsAtARoomCentreFollowsWithinAGroupAndCrossingSwitchesTheArea()
     {
-        var game = new Game().Play(Game.Enter + "hold RightArrow 100\nshow\nhold RightArrow 60\nshow\n");
+        var game = new Game().Play(Game.Enter + Game.Pick(1) + "hold RightArrow 100\nshow\nhold RightArrow 100\nshow\nhold UpArrow 50\nshow\n");
         Assert.True(Game.Pos(Player(game.Shows[0])).x > 5);
         Assert.Equal((0f, 0f), Game.Pos(Game.Line(game.Shows[0], "ServerSceneCamera")));
         Assert.NotNull(Game.Line(game.Shows[0], "AreaSystem/Area1"));
@@ -113,6 +113,10 @@ public class PlayTests
         Assert.Equal((36f, 0f), Game.Pos(Game.Line(game.Shows[1], "ServerSceneCamera")));
         Assert.Null(Game.Line(game.Shows[1], "AreaSystem/Area1"));
         Assert.NotNull(Game.Line(game.Shows[1], "AreaSystem/Area2"));
+        // Room 3 above belongs to room 2's group, so the camera follows upward.
+        float y = Game.Pos(Player(game.Shows[2])).y;
+        Assert.True(y > 0);
+        Assert.Equal((36f, y), Game.Pos(Game.Line(game.Shows[2], "ServerSceneCamera")));
     }
 
     [Fact]
