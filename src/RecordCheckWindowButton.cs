@@ -32,6 +32,10 @@ public class RecordCheckWindowButton : SelectOptionUI
                 UISystem.Component.EventOperation(UISystem.Type.RecordCheck, false);
                 break;
             case Option.SwitchScene:
+                // Closes the prompt and the pause menu first, as the menu's own path to the map
+                // does, so time runs again.
+                UISystem.Component.EventOperation(UISystem.Type.RecordCheck, false);
+                UISystem.Component.EventOperation(UISystem.Type.EscMenu, false);
                 SceneSystem.Component.SwitchScene(SceneSystem.SceneType.SelectServerScene);
                 break;
         }
