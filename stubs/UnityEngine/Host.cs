@@ -39,8 +39,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action builder) { Scenes[name] = builder; }
 
-        public static bool HasScene(string name) { return Scenes.ContainsKey(name); }
-
         // ---- input ----
         static readonly Dictionary<KeyCode, int> held = new Dictionary<KeyCode, int>();
         static readonly Dictionary<KeyCode, int> pressed = new Dictionary<KeyCode, int>();
@@ -309,7 +307,6 @@ namespace UnityEngine
                     Loads.Remove(op);
                     LoadScene(op.Scene);
                     op.progress = 1f;
-                    op.isDone = true;
                 }
             }
         }

@@ -176,10 +176,6 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) { Host.Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName); }
 
-        public void CancelInvoke() { Host.Invokes.RemoveAll(i => i.Owner == this); }
-
-        public bool IsInvoking(string methodName) { return Host.Invokes.Exists(i => i.Owner == this && i.Method == methodName); }
-
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
     }
 

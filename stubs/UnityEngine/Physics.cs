@@ -39,7 +39,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         public Vector2 offset;
 
         internal override Bounds WorldBounds
@@ -58,9 +58,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit2D
@@ -69,7 +67,6 @@ namespace UnityEngine
         public Vector2 point { get; internal set; }
         public Vector2 normal { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public struct LayerMask
@@ -192,8 +189,8 @@ namespace UnityEngine
             }
             else
             {
-                Host.SendToObject(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = b, otherCollider = a });
-                Host.SendToObject(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = a, otherCollider = b });
+                Host.SendToObject(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = b });
+                Host.SendToObject(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = a });
             }
         }
 

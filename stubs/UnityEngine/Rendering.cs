@@ -29,7 +29,6 @@ namespace UnityEngine
         public Color color = Color.white;
         public bool flipX, flipY;
         public int sortingLayerID;
-        public int sortingOrder;
         public bool enabled = true;
     }
 

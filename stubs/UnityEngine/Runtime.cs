@@ -95,6 +95,5 @@ namespace UnityEngine
         internal string Scene;
         public bool allowSceneActivation = true;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
     }
 }
