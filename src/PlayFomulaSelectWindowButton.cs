@@ -23,6 +23,7 @@ public class PlayFomulaSelectWindowButton : SelectOptionUI
         // The slot is changed in memory first and then written out, so the stored copy includes
         // both mode and use flag.
         SinabroSystem.Component.CurrentFileInformation.playFomula = playFomula;
+        SinabroSystem.Component.CurrentPlayFormula = playFomula;
         SinabroSystem.Component.CurrentFileInformation.isUsing = true;
 
         SinabroSystem.Component.FileModifyToFileInformation();

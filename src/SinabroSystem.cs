@@ -93,6 +93,7 @@ public class SinabroSystem : MonoBehaviour
     {
         this.CurrentFile = type;
         this.CurrentFileInformation = this.FileInformations[type];
+        this.CurrentPlayFormula = this.CurrentFileInformation.playFomula;
     }
 
     public void FilePath()
