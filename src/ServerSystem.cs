@@ -188,6 +188,7 @@ public class ServerSystem : MonoBehaviour
                 serverIconInfo.collectedCharacters[serverIconInfo.currentServerPieceCount++] = collectCharacter;
             }
         }
+        ServerIconInformations[CurrentServer] = serverIconInfo;
 
         ServerIconInformationsFile.Seek(ServerIconInformationCursor[CurrentServer], SeekOrigin.Begin);
         formatter.Serialize(ServerIconInformationsFile, serverIconInfo);
@@ -206,6 +207,7 @@ public class ServerSystem : MonoBehaviour
                 if (ServerIconInformations[sideServer].isAccessible == false)
                 {
                     serverIconInfo.isAccessible = true;
+                    ServerIconInformations[sideServer] = serverIconInfo;
                     ServerIconInformationsFile.Seek(ServerIconInformationCursor[sideServer], SeekOrigin.Begin);
                     formatter.Serialize(ServerIconInformationsFile, serverIconInfo);
                 }
