@@ -277,6 +277,7 @@ public class PlaySystem : MonoBehaviour
 
         //Sinabro        
         SinabroSystem.Component.CurrentFileInformation.collectPieceCount += NewCollectPieceCount;
+        NewCollectPieceCount = 0;
         SinabroSystem.Component.FileModifyToFileInformation();
 
 
