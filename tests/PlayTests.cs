@@ -136,6 +136,19 @@ public class PlayTests
     }
 
     [Fact]
+    public void WithUnrecordedProgressTheMapButtonAsksFirstAndLeavingRestoresTime()
+    {
+        const string check = "UISystem/RecordCheck/RecordCheckWindow";
+        var game = new Game().Play(Game.Enter + "hold RightArrow 165\nwait 30\nEscape\nDownArrow\nDownArrow\nSpace\nshow\nSpace\nshow\nSpace\nRightArrow\nSpace\nwait 40\nshow\n");
+        Assert.NotNull(Game.Line(game.Shows[0], check));
+        Assert.Null(Game.Line(game.Shows[1], check));
+        Assert.NotNull(Game.Line(game.Shows[1], "UISystem/EscMenu/EscMenuWindow"));
+        Assert.Contains("timeScale 0", game.Shows[1].Split('\n')[0]);
+        Assert.StartsWith("SelectServer", game.Shows[2]);
+        Assert.Contains("timeScale 1", game.Shows[2].Split('\n')[0]);
+    }
+
+    [Fact]
     public void QShowsTheCurrentGuideWhichFollowsChangesRetriesAndGravity()
     {
         const string guide = "UISystem/PresentCharacter/";
