@@ -49,7 +49,9 @@ public class CharacterTests
         var game = new Game().Play(Game.Enter + Game.Pick(3) + "show\nRightArrow\nshow\nSpace\nwait 2\nshow\nwait 40\nshow\n");
         Assert.Equal((-8.5f, -8.5f), Game.Pos(Player(game.Shows[0])));
         Assert.Equal((-4f, -8.5f), Game.Pos(Player(game.Shows[1])));
-        Assert.NotNull(Game.Line(game.Shows[1], "ParticleSystem/Particle(Clone)"));
+        // The trail between the two places shrinks across its thin axis.
+        Assert.Contains("scale=(24.64,4)", Game.Line(game.Shows[1], "ParticleSystem/Particle(Clone)"));
+        Assert.Contains("scale=(24.64,3.73)", Game.Line(game.Shows[2], "ParticleSystem/Particle(Clone)"));
         Assert.DoesNotContain("color=", Game.Line(game.Shows[2], "Player/SkillEffect"));
         Assert.True(Sound(game.Shows[2], "PlayerSkillEndure"));
         Assert.Contains("color=RGBA(1.000, 1.000, 1.000, 0.000)", Game.Line(game.Shows[3], "Player/SkillEffect"));
