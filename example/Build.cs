@@ -1,6 +1,7 @@
 // Helpers for the scene builders: objects, blank placeholders and option links, as the inspector sets them.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -97,5 +98,17 @@ public static class Build
         Link(options.ConvertAll(o => (SelectOptionUI)o), column);
         if (panel != null) panel.BasicSelectOption = options[0];
         return options;
+    }
+
+    /// <summary>Option buttons whose `option` field takes each value of its enum in turn, labelled with the value's name.</summary>
+    public static List<T> Buttons<T>(ParticularUISystem panel, int count, bool column = true, Transform parent = null) where T : SelectOptionUI
+    {
+        FieldInfo field = typeof(T).GetField("option");
+        return Options<T>(panel, parent ?? Window(panel), count, (b, i) =>
+        {
+            object value = Enum.ToObject(field.FieldType, i);
+            field.SetValue(b, value);
+            Label(b.transform, value.ToString());
+        }, column);
     }
 }

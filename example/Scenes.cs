@@ -52,11 +52,7 @@ public static partial class Scenes
         Label(Window(check), "Press Space");
 
         var initial = Panel<InitialSelectUISystem>(ui, UISystem.Type.InitialSelect);
-        Options<InitialSelectWindowButton>(initial, Window(initial), 5, (b, i) =>
-        {
-            b.option = (InitialSelectWindowButton.Option)i;
-            Label(b.transform, b.option.ToString());
-        });
+        Buttons<InitialSelectWindowButton>(initial, 5);
 
         SettingWindow(ui);
 
@@ -72,11 +68,7 @@ public static partial class Scenes
         var option = Panel<FileOptionSelectUISystem>(ui, UISystem.Type.FileOptionSelect);
         option.FileTypeText = Label(Window(option), "", "FileType");
         option.ButtonListTransform = Make("ButtonList", Window(option), ui: true).transform;
-        var optionButtons = Options<FileOptionSelectWindowButton>(option, option.ButtonListTransform, 3, (b, i) =>
-        {
-            b.option = (FileOptionSelectWindowButton.Option)i;
-            Label(b.transform, b.option.ToString());
-        });
+        var optionButtons = Buttons<FileOptionSelectWindowButton>(option, 3, parent: option.ButtonListTransform);
         // Generate stands alone; WriteOn and WriteOff link to each other.
         optionButtons[0].DownSelectOption = null;
         optionButtons[1].UpSelectOption = null;
@@ -89,11 +81,7 @@ public static partial class Scenes
         });
 
         var writeOff = Panel<WriteOffCheckUISystem>(ui, UISystem.Type.WriteOffCheck);
-        Options<WriteOffCheckWindowButton>(writeOff, Window(writeOff), 2, (b, i) =>
-        {
-            b.option = (WriteOffCheckWindowButton.Option)i;
-            Label(b.transform, b.option.ToString());
-        }, column: false);
+        Buttons<WriteOffCheckWindowButton>(writeOff, 2, column: false);
 
         var camera = Make<InitialSceneCamera>("InitialSceneCamera");
         camera.Sceneries = new Transform[2];
@@ -105,7 +93,11 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>The settings window: one button per option, each with its property but Language.</summary>
+    /// <summary>Property types of the settings buttons, in SettingWindowButton.Option order; Language has none.</summary>
+    static readonly Type[] SettingProperties =
+        { typeof(MusicVolumeProperty), typeof(SFXVolumeProperty), typeof(WindowModeProperty), typeof(ParticleEffectProperty), typeof(ColorExpressProperty) };
+
+    /// <summary>The settings window: one button per option, each with its property (marker or check box).</summary>
     static void SettingWindow(Transform ui)
     {
         var setting = Panel<SettingUISystem>(ui, UISystem.Type.Setting);
@@ -113,39 +105,13 @@ public static partial class Scenes
         {
             b.option = (SettingWindowButton.Option)i;
             Label(b.transform, b.option.ToString());
-            switch (b.option)
-            {
-                case SettingWindowButton.Option.MusicVolume:
-                    var music = Make<MusicVolumeProperty>("Property", b.transform, ui: true);
-                    music.SelectEffect = Effect(music.transform);
-                    music.VolumeBarNavigation = Make("Marker", music.transform, ui: true).GetComponent<RectTransform>();
-                    b.SettingProperty = music;
-                    break;
-                case SettingWindowButton.Option.SFXVolume:
-                    var sfx = Make<SFXVolumeProperty>("Property", b.transform, ui: true);
-                    sfx.SelectEffect = Effect(sfx.transform);
-                    sfx.VolumeBarNavigation = Make("Marker", sfx.transform, ui: true).GetComponent<RectTransform>();
-                    b.SettingProperty = sfx;
-                    break;
-                case SettingWindowButton.Option.WindowMode:
-                    var window = Make<WindowModeProperty>("Property", b.transform, ui: true);
-                    window.SelectEffect = Effect(window.transform);
-                    window.CheckEffect = Effect(window.transform, "CheckEffect");
-                    b.SettingProperty = window;
-                    break;
-                case SettingWindowButton.Option.ParticleEffect:
-                    var particle = Make<ParticleEffectProperty>("Property", b.transform, ui: true);
-                    particle.SelectEffect = Effect(particle.transform);
-                    particle.CheckEffect = Effect(particle.transform, "CheckEffect");
-                    b.SettingProperty = particle;
-                    break;
-                case SettingWindowButton.Option.ColorExpress:
-                    var color = Make<ColorExpressProperty>("Property", b.transform, ui: true);
-                    color.SelectEffect = Effect(color.transform);
-                    color.CheckEffect = Effect(color.transform, "CheckEffect");
-                    b.SettingProperty = color;
-                    break;
-            }
+            if (i >= SettingProperties.Length) return;
+            Type type = SettingProperties[i];
+            var property = (SettingWindowProperty)Make("Property", b.transform, ui: true).AddComponent(type);
+            type.GetField("SelectEffect").SetValue(property, Effect(property.transform));
+            type.GetField("CheckEffect")?.SetValue(property, Effect(property.transform, "CheckEffect"));
+            type.GetField("VolumeBarNavigation")?.SetValue(property, Make("Marker", property.transform, ui: true).transform);
+            b.SettingProperty = property;
         });
     }
 

@@ -22,29 +22,17 @@ public static partial class Scenes
         Transform ui = Make<UISystem>("UISystem", ui: true).transform;
 
         var esc = Panel<EscMenuUISystem>(ui, UISystem.Type.EscMenu);
-        Options<EscMenuWindowButton>(esc, Window(esc), 3, (b, i) =>
-        {
-            b.option = (EscMenuWindowButton.Option)i;
-            Label(b.transform, b.option.ToString());
-        });
+        Buttons<EscMenuWindowButton>(esc, 3);
 
         SettingWindow(ui);
 
         var record = Panel<FileRecordUISystem>(ui, UISystem.Type.FileRecord);
         record.ServerPieceStateText = Label(Window(record), "", "ServerPieceState");
         record.RouterPointStateText = Label(Window(record), "", "RouterPointState");
-        Options<FileRecordWindowButton>(record, Window(record), 2, (b, i) =>
-        {
-            b.option = (FileRecordWindowButton.Option)i;
-            Label(b.transform, b.option.ToString());
-        }, column: false);
+        Buttons<FileRecordWindowButton>(record, 2, column: false);
 
         var check = Panel<RecordCheckUISystem>(ui, UISystem.Type.RecordCheck);
-        Options<RecordCheckWindowButton>(check, Window(check), 2, (b, i) =>
-        {
-            b.option = (RecordCheckWindowButton.Option)i;
-            Label(b.transform, b.option.ToString());
-        }, column: false);
+        Buttons<RecordCheckWindowButton>(check, 2, column: false);
 
         var notification = Make<NotificationUISystem>("Notification", ui, ui: true);
         notification.UISystemType = UISystem.Type.Notification;
