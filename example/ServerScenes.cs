@@ -86,6 +86,7 @@ public static partial class Scenes
         particles.ParticleModel = Prefab(particles.transform, "Particle", typeof(Particle), typeof(Rigidbody2D), typeof(SpriteRenderer));
         var packets = Make<PacketCurator>("PacketCurator");
         packets.PacketModel = Prefab(packets.transform, "Packet", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(Packet));
+        packets.PacketModel.tag = "Packet";
         packets.PacketModel.GetComponent<BoxCollider2D>().isTrigger = true;
         packets.PacketModel.GetComponent<BoxCollider2D>().size = new Vector2(0.2f, 0.2f);
     }
