@@ -41,7 +41,7 @@ public static partial class Scenes
         GameObject block = Solid("PerceivePulsar", area1, 4, 4, 1, 1, "Obstacle");
         block.AddComponent<Rigidbody2D>();
         var pulsar = block.AddComponent<PerceivePulsar>();
-        pulsar.PulsarArrow = Make<SpriteRenderer>("Arrow", block.transform).transform;
+        pulsar.PulsarArrow = Make("Arrow", block.transform).transform;
         pulsar.moveDirection = Player.Direction.RightOrUp;
         pulsar.moveAxis = Player.Axis.Y;
         pulsar.moveVelocity = 2;
