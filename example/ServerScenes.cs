@@ -154,8 +154,8 @@ public static partial class Scenes
         }
         Transform area1 = areas.transform.GetChild(0), area2 = areas.transform.GetChild(1);
         Platform(area1, "Floor", 0, -9.5f, 36, 1);
-        Platform(area1, "Ceiling", 0, 9.5f, 36, 1);
-        Platform(area2, "Ceiling", 0, 9.5f, 36, 1);
+        // A ceiling over the start, for characters that fall upward.
+        Platform(area1, "Ceiling", -12, 9.5f, 12, 1);
         Platform(area1, "Wall", -17.5f, 0, 1, 20);
         Platform(area2, "Floor", 0, -9.5f, 36, 1);
         Platform(area2, "Wall", 17.5f, 0, 1, 20);
@@ -164,8 +164,9 @@ public static partial class Scenes
         Zone<InclusiveChangePoint>("InclusiveChangePoint", area1, -12, -8.5f, 1, 1);
         Zone<SkillPoint>("SkillPoint", area1, -2, -6, 4, 6);
         Zone<TeleportBox>("TeleportBox", area1, 3, -6, 1, 1, "TeleportBox");
-        Zone<TeleportBox>("TeleportBoxA", area1, -8.5f, -8.5f, 1, 1, "TeleportBox");
-        Zone<TeleportBox>("TeleportBoxB", area1, -4, -8.5f, 1, 1, "TeleportBox");
+        Zone<TeleportBox>("TeleportBoxA", area1, -11, -8.5f, 1, 1, "TeleportBox");
+        Zone<TeleportBox>("TeleportBoxB", area1, -7, -8.5f, 1, 1, "TeleportBox");
+        Zone<TeleportBox>("TeleportBoxC", area1, -3, -8.5f, 1, 1, "TeleportBox");
         // Room 2: a skill zone by the wall, for turning gravity onto the wall.
         Zone<SkillPoint>("WallSkillPoint", area2, 15.5f, -6, 3, 6);
         GameObject spike = Box("Spike", area1, -16, -8.75f, 1, 0.5f, "Spike");

@@ -255,8 +255,9 @@ public class GimmickTests
     [Fact]
     public void DandelionIsDamagedOnAPlatformAndPinkWhenItsTriggerTouchesOne()
     {
-        // Pink lands on the box at (-14,-6); LeftArrow takes it to the box half in the wall.
-        var game = new Game().Play(Enter + "Space\nRightArrow\nRightArrow\nRightArrow\nSpace\nwait 5\nshow\nLeftArrow\nwait 5\nshow\nR\nwait 5\n"
+        // Pink lands on the box by the start, goes up and left to the box at (-14,-6), then LeftArrow takes
+        // it to the box half in the wall.
+        var game = new Game().Play(Enter + "Space\nRightArrow\nRightArrow\nRightArrow\nSpace\nwait 5\nUpArrow+LeftArrow\nwait 5\nshow\nLeftArrow\nwait 5\nshow\nR\nwait 5\n"
             + "Space\nRightArrow\nRightArrow\nRightArrow\nRightArrow\nRightArrow\nSpace\nwait 55\nshow\nwait 10\nshow\n");
         string[] s = game.Shows;
         Assert.Equal((-14f, -6f), Game.Pos(Game.Line(s[0], "Player")));

@@ -27,8 +27,7 @@ public class CharacterTests
         var game = new Game().Play(Game.Enter + Game.Pick(1) + "hold UpArrow+RightArrow 20\nshow\nhold DownArrow+RightArrow 25\nwait 10\nhold UpArrow+RightArrow 2\nwait 10\nSpace\nwait 3\nshow\n");
         Assert.Contains("velocity=(12,12)", Player(game.Shows[0]));
         Assert.Contains("color=RGBA(0.000, 0.816, 0.635, 1.000)", Player(game.Shows[0]));
-        string packet = Game.Line(game.Shows[1], "PacketCurator/Packet(Clone)");
-        Assert.Contains("velocity=(22,22)", packet);
+        Assert.Contains(Game.Lines(game.Shows[1], "PacketCurator/Packet(Clone)"), l => l.Contains("velocity=(22,22)"));
         Assert.True(Sound(game.Shows[1], "PlayerSkillFireOrQuantumJumpFinish"));
     }
 
@@ -46,12 +45,12 @@ public class CharacterTests
     [Fact]
     public void PinkTeleportsToABoxInReachAndEndures()
     {
-        var game = new Game().Play(Game.Enter + Game.Pick(3) + "show\nRightArrow\nshow\nSpace\nwait 2\nshow\nwait 40\nshow\n");
-        Assert.Equal((-8.5f, -8.5f), Game.Pos(Player(game.Shows[0])));
-        Assert.Equal((-4f, -8.5f), Game.Pos(Player(game.Shows[1])));
+        var game = new Game().Play(Game.Enter + Game.Pick(3) + "show\nRightArrow\nwait 40\nRightArrow\nshow\nSpace\nwait 2\nshow\nwait 40\nshow\n");
+        Assert.Equal((-11f, -8.5f), Game.Pos(Player(game.Shows[0])));
+        Assert.Equal((-3f, -8.5f), Game.Pos(Player(game.Shows[1])));
         // The trail between the two places shrinks across its thin axis.
-        Assert.Contains("scale=(24.64,4)", Game.Line(game.Shows[1], "ParticleSystem/Particle(Clone)"));
-        Assert.Contains("scale=(24.64,3.73)", Game.Line(game.Shows[2], "ParticleSystem/Particle(Clone)"));
+        Assert.Contains("scale=(20.64,4)", Game.Line(game.Shows[1], "ParticleSystem/Particle(Clone)"));
+        Assert.Contains("scale=(20.64,3.6)", Game.Line(game.Shows[2], "ParticleSystem/Particle(Clone)"));
         Assert.DoesNotContain("color=", Game.Line(game.Shows[2], "Player/SkillEffect"));
         Assert.True(Sound(game.Shows[2], "PlayerSkillEndure"));
         Assert.Contains("color=RGBA(1.000, 1.000, 1.000, 0.000)", Game.Line(game.Shows[3], "Player/SkillEffect"));
