@@ -73,6 +73,19 @@ public class ProgressTests
     }
 
     [Fact]
+    public void SavePointRefusesWhileATimerRuns()
+    {
+        // Emerald steps on the first two plates of a sequence in the upper room (a timer starts),
+        // then comes down onto the save point.
+        var game = new Game().Play(Enter + "Space\nRightArrow\nSpace\nhold UpArrow 42\nhold RightArrow 175\nhold UpArrow 30\nwait 5\n"
+            + "hold RightArrow 20\nwait 5\nhold DownArrow 90\nwait 5\nshow\nR\nwait 2\nshow\n");
+        Assert.True(Notice(game.Shows[0], "TimerActivating"));
+        Assert.False(Notice(game.Shows[0], "SavePointActive"));
+        Assert.Equal((27f, -8.5f), Game.Pos(Player(game.Shows[0])));
+        Assert.Equal((-12f, -8.5f), Game.Pos(Player(game.Shows[1])));
+    }
+
+    [Fact]
     public void RecordWritesTheServerTheMapAndTheSlot()
     {
         // Emerald takes piece 1, passes the save point, takes piece 2 and records twice.
