@@ -100,6 +100,9 @@ public class GimmickTests
         Assert.InRange(states[top].y, 6.9f, 7f);
         Assert.InRange(states[bottom].y, 4f, 4.1f);
         Assert.True(states[top - 1].up && states[top - 1].y > 6.9f);
+        // The arrow flips with the direction.
+        Assert.Contains("rot=90", Game.Line(game.Shows[top], A1 + "PerceivePulsar/Arrow"));
+        Assert.Contains("rot=-90", Game.Line(game.Shows[bottom], A1 + "PerceivePulsar/Arrow"));
     }
 
     [Fact]
