@@ -179,7 +179,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentTransform;
@@ -188,19 +188,18 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Vector3 localEulerAngles;
 
+        /// <summary>Setting it keeps the world position, as Unity does.</summary>
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
-        }
-
-        public void SetParent(Transform newParent)
-        {
-            Vector3 world = position;
-            parentTransform?.children.Remove(this);
-            parentTransform = newParent;
-            newParent?.children.Add(this);
-            position = world;
+            set
+            {
+                Vector3 world = position;
+                parentTransform?.children.Remove(this);
+                parentTransform = value;
+                value?.children.Add(this);
+                position = world;
+            }
         }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
@@ -238,8 +237,6 @@ namespace UnityEngine
         {
             get { float r = eulerAngles.z * Mathf.Deg2Rad; return new Vector3(-Mathf.Sin(r), Mathf.Cos(r), 0); }
         }
-
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
     public class RectTransform : Transform
