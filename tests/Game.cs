@@ -63,6 +63,9 @@ public sealed class Game
         return (float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));
     }
 
+    /// <summary>The player's line of a `show` block.</summary>
+    public static string Player(string show) { return Line(show, "Player"); }
+
     /// <summary>The line of a `show` block for the object at this path (null when it is not active).</summary>
     public static string Line(string show, string path)
     {

@@ -5,9 +5,6 @@ using Xunit;
 /// <summary>The gimmicks of the server scene 하123, played through key scripts (layout in example/Gimmicks.cs).</summary>
 public class GimmickTests
 {
-    /// <summary>Enters 하123 at frame 263, Skyblue at (-12,-8.5).</summary>
-    const string Enter = Game.NewSlot + "Space\nwait 45\n";
-
     /// <summary>At the start: the picker's second character, Emerald, who flies with the arrows.</summary>
     const string Emerald = "Space\nRightArrow\nSpace\n";
 
@@ -28,7 +25,7 @@ public class GimmickTests
     [Fact]
     public void LampsOpenTheGateOnlyWhileAllAreLit()
     {
-        var game = new Game().Play(Enter + Emerald + "hold LeftArrow 10\nwait 5\nshow\nwait 70\nshow\nhold RightArrow 20\nwait 5\nshow\n"
+        var game = new Game().Play(Game.Enter + Emerald + "hold LeftArrow 10\nwait 5\nshow\nwait 70\nshow\nhold RightArrow 20\nwait 5\nshow\n"
             + "hold LeftArrow 20\nwait 5\nshow\nhold UpArrow 50\nhold LeftArrow 15\nwait 10\nshow\n");
         string[] s = game.Shows;
         const string Lamps = A1 + "LampGate/";
@@ -47,7 +44,7 @@ public class GimmickTests
     [Fact]
     public void PlateSwitchRaisesItsColplatesAndATouchedPlateDropsWhenItsBarRunsOut()
     {
-        var game = new Game().Play(Enter + Emerald + "hold UpArrow 42\nhold RightArrow 160\nwait 5\nshow\nhold RightArrow 35\nshow\n"
+        var game = new Game().Play(Game.Enter + Emerald + "hold UpArrow 42\nhold RightArrow 160\nwait 5\nshow\nhold RightArrow 35\nshow\n"
             + "hold RightArrow 15\nwait 5\nshow\nhold UpArrow 20\nshow\nwait 70\nshow\nhold UpArrow 10\nwait 5\nshow\n");
         string[] s = game.Shows;
         const string Set = A2 + "PlateSwitchSet/";
@@ -74,7 +71,7 @@ public class GimmickTests
     [Fact]
     public void PerceivePlatesAreSolidOnlyWhileTheGazePointsTheirWay()
     {
-        var game = new Game().Play(Enter + "show\nLeftArrow\nshow\nRightArrow\nshow\n");
+        var game = new Game().Play(Game.Enter + "show\nLeftArrow\nshow\nRightArrow\nshow\n");
         const string Plates = A1 + "PerceivePlateSuite/Plates/";
         foreach (var (show, solid, passable) in new[] { (0, "RightPlate", "LeftPlate"), (1, "LeftPlate", "RightPlate"), (2, "RightPlate", "LeftPlate") })
         {
@@ -89,7 +86,7 @@ public class GimmickTests
     [Fact]
     public void PulsarRunsBetweenItsEnds()
     {
-        var game = new Game().Play(Enter + string.Concat(Enumerable.Repeat("show\nwait 1\n", 150)));
+        var game = new Game().Play(Game.Enter + string.Concat(Enumerable.Repeat("show\nwait 1\n", 150)));
         var states = game.Shows.Select(s => Game.Line(s, A1 + "PerceivePulsar"))
             .Select(l => (y: Game.Pos(l).y, up: l.Contains("velocity=(0,2)"), down: l.Contains("velocity=(0,-2)"))).ToArray();
         Assert.All(states, p => Assert.True(p.up || p.down));
@@ -108,7 +105,7 @@ public class GimmickTests
     [Fact]
     public void SequencePlatesLightInTurnRunTheTimerAndOpenTheGate()
     {
-        var game = new Game().Play(Enter + Emerald + "hold UpArrow 42\nhold RightArrow 160\nhold UpArrow 30\nwait 5\nshow\n"
+        var game = new Game().Play(Game.Enter + Emerald + "hold UpArrow 42\nhold RightArrow 160\nhold UpArrow 30\nwait 5\nshow\n"
             + "hold RightArrow 35\nwait 5\nshow\nhold RightArrow 20\nwait 5\nshow\nhold RightArrow 20\nwait 5\nshow\nhold RightArrow 25\nwait 5\nshow\n");
         string[] s = game.Shows;
         const string Run = A2 + "SequenceCounter/SequencePlate", Dim = "color=RGBA(1.000, 1.000, 1.000, 0.314)";
@@ -140,7 +137,7 @@ public class GimmickTests
     public void WithEveryTimerBusyAStepIsRefusedAndATimerRunningOutDamages()
     {
         // Up through the first plates of the counters A and B, then along the run of three.
-        var game = new Game().Play(Enter + Emerald + "hold UpArrow 42\nhold RightArrow 175\nhold UpArrow 30\nwait 5\nshow\n"
+        var game = new Game().Play(Game.Enter + Emerald + "hold UpArrow 42\nhold RightArrow 175\nhold UpArrow 30\nwait 5\nshow\n"
             + "hold RightArrow 20\nwait 5\nshow\nhold RightArrow 20\nwait 5\nshow\nwait 200\nshow\n");
         string[] s = game.Shows;
         const string Timer = "UISystem/Timer/TimerWindow/TimerText", Run = A2 + "SequenceCounter/SequencePlate";
@@ -161,7 +158,7 @@ public class GimmickTests
     [Fact]
     public void TheFirstPacketToReachTheTemporaryWallOpensItAndIsTakenBack()
     {
-        var game = new Game().Play(Enter + "wait 139\nshow\nwait 1\nshow\nwait 60\nshow\n");
+        var game = new Game().Play(Game.Enter + "wait 139\nshow\nwait 1\nshow\nwait 60\nshow\n");
         string[] s = game.Shows;
         Assert.DoesNotContain("color=", Game.Line(s[0], A1 + "TemporaryWall"));
         Assert.Contains(Packets(s[0]), p => p.x == -3 && p.y > 8.5f && p.velocity == "(0,6)");
@@ -179,7 +176,7 @@ public class GimmickTests
     {
         // Transmitter (-9,7): right at 3/s, from frame 287 every 31 steps, every third beat skipped.
         // Repeater (-3,7): up and right at twice the speed; a platform at (1,7).
-        var game = new Game().Play(Enter + "wait 158\nshow\nwait 87\nshow\n" + Emerald + "hold RightArrow 30\nhold UpArrow 75\nwait 40\nshow\nwait 600\nshow\n");
+        var game = new Game().Play(Game.Enter + "wait 158\nshow\nwait 87\nshow\n" + Emerald + "hold RightArrow 30\nhold UpArrow 75\nwait 40\nshow\nwait 600\nshow\n");
         string[] s = game.Shows;
         var burst = Game.Lines(s[0], "ParticleSystem/Particle(Clone)").Where(l => l.Contains("color=RGBA(0.133, 0.125, 0.204, 1.000)")).ToArray();
         Assert.Equal(3, burst.Length);
@@ -202,7 +199,7 @@ public class GimmickTests
     {
         // Unicycle pad (16,-2): off 61 steps, on 31, from its start at frame 256; beam stops at the platform (9,-2).
         // Induced pad (16,6): its detection zone is x 10..14, y 1..5; a platform (9,5) stands in its beam.
-        var game = new Game().Play(Enter + "wait 53\nshow\nwait 1\nshow\nwait 30\nshow\nwait 1\nshow\nwait 60\nshow\nwait 1\nshow\n"
+        var game = new Game().Play(Game.Enter + "wait 53\nshow\nwait 1\nshow\nwait 30\nshow\nwait 1\nshow\nwait 60\nshow\nwait 1\nshow\n"
             + Emerald + "hold UpArrow 50\nhold RightArrow 115\nwait 10\nshow\nwait 20\nshow\nhold LeftArrow 20\nwait 10\nshow\n");
         string[] s = game.Shows;
         const string Unicycle = A1 + "UnicycleLaserLaunchPad", Induced = A1 + "InducedLaserLaunchPad";
@@ -230,7 +227,7 @@ public class GimmickTests
     [Fact]
     public void IndicatorLightFollowsThePlayerAndTintsFollowTheirCharacters()
     {
-        var game = new Game().Play(Enter + "show\nhold RightArrow 25\nshow\nhold RightArrow 10\nshow\nwait 5\nshow\nwait 10\nshow\n");
+        var game = new Game().Play(Game.Enter + "show\nhold RightArrow 25\nshow\nhold RightArrow 10\nshow\nwait 5\nshow\nwait 10\nshow\n");
         string[] s = game.Shows;
         Assert.Contains("tint=RGBA(0.204, 0.800, 1.000, 1.000)", Game.Line(s[0], A1 + "Floor"));
         Assert.Contains("tint=RGBA(0.204, 0.800, 1.000, 1.000)", Game.Line(s[0], A1 + "PacketStop"));
@@ -246,7 +243,7 @@ public class GimmickTests
     [Fact]
     public void SpikesAndLaserBeamsDamageOnContact()
     {
-        var game = new Game().Play(Enter + "hold LeftArrow 30\nshow\nR\nwait 5\nshow\n" + Emerald + "hold RightArrow 120\nhold UpArrow 32\nshow\nwait 100\nshow\n");
+        var game = new Game().Play(Game.Enter + "hold LeftArrow 30\nshow\nR\nwait 5\nshow\n" + Emerald + "hold RightArrow 120\nhold UpArrow 32\nshow\nwait 100\nshow\n");
         string[] s = game.Shows;
         Assert.True(Damaged(s[0]));
         Assert.Equal((-12f, -8.5f), Game.Pos(Game.Line(s[1], "Player")));
@@ -260,7 +257,7 @@ public class GimmickTests
     {
         // Pink lands on the box by the start, goes up and left to the box at (-14,-6), then LeftArrow takes
         // it to the box half in the wall.
-        var game = new Game().Play(Enter + "Space\nRightArrow\nRightArrow\nRightArrow\nSpace\nwait 5\nUpArrow+LeftArrow\nwait 5\nshow\nLeftArrow\nwait 5\nshow\nR\nwait 5\n"
+        var game = new Game().Play(Game.Enter + "Space\nRightArrow\nRightArrow\nRightArrow\nSpace\nwait 5\nUpArrow+LeftArrow\nwait 5\nshow\nLeftArrow\nwait 5\nshow\nR\nwait 5\n"
             + "Space\nRightArrow\nRightArrow\nRightArrow\nRightArrow\nRightArrow\nSpace\nwait 55\nshow\nwait 10\nshow\n");
         string[] s = game.Shows;
         Assert.Equal((-14f, -6f), Game.Pos(Game.Line(s[0], "Player")));

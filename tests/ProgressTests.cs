@@ -6,7 +6,6 @@ using Xunit;
 /// skill zones (43..48) and piece 3 (51).</summary>
 public class ProgressTests
 {
-    const string Enter = Game.NewSlot + "Space\nwait 45\n";
     const string Elevation = Game.ToMenu + "Space\nSpace\nSpace\nDownArrow\nDownArrow\nSpace\nwait 30\nSpace\nwait 45\n";
     const string ToPiece1 = "hold RightArrow 165\nwait 30\n";
     const string ToRecord = "hold RightArrow 230\nwait 30\n";
@@ -22,13 +21,11 @@ public class ProgressTests
 
     static bool Notice(string show, string type) { return Game.Line(show, "UISystem/Notification/" + type) != null; }
 
-    static string Player(string show) { return Game.Line(show, "Player"); }
-
     [Fact]
     public void PieceIsTakenByTheCurrentCharacterAndLeftUnrecorded()
     {
         // Emerald from the picker takes piece 1, then leaves through the pause menu without recording.
-        var game = new Game().Play(Enter + "Space\nRightArrow\nSpace\nwait 30\n" + ToPiece1 + "show\n"
+        var game = new Game().Play(Game.Enter + "Space\nRightArrow\nSpace\nwait 30\n" + ToPiece1 + "show\n"
             + "Escape\nDownArrow\nDownArrow\nSpace\nshow\nRightArrow\nSpace\nwait 60\nshow\n");
         string show = game.Shows[0];
         Assert.Contains("color=RGBA(1.000, 1.000, 1.000, 0.000)", Game.Line(show, Area2 + "ServerPiece1"));
@@ -43,7 +40,7 @@ public class ProgressTests
     [Fact]
     public void RouterPointIsReleasedOnTouch()
     {
-        var game = new Game().Play(Enter + "hold RightArrow 180\nwait 30\nshow\n");
+        var game = new Game().Play(Game.Enter + "hold RightArrow 180\nwait 30\nshow\n");
         Assert.Contains("sprite=RouterPointActive", Game.Line(game.LastShow, Area2 + "RouterPoint"));
         Assert.True(Plays(game.LastShow, "RouterPointActive"));
         Assert.True(Notice(game.LastShow, "RouterPointActive"));
@@ -53,11 +50,11 @@ public class ProgressTests
     public void RetryReturnsToTheSavePointWithItsCharacterDirectionAreaAndPieces()
     {
         // Past the save point: piece 2, Emerald at the change point, a turn left; then retry and record.
-        var game = new Game().Play(Enter + ToChange + "show\nSpace\nhold LeftArrow 3\nwait 30\nshow\nR\nwait 2\nshow\n"
+        var game = new Game().Play(Game.Enter + ToChange + "show\nSpace\nhold LeftArrow 3\nwait 30\nshow\nR\nwait 2\nshow\n"
             + "hold RightArrow 35\nwait 30\nSpace\nshow\n");
         Assert.True(Notice(game.Shows[0], "SavePointActive"));
-        Assert.Contains(Emerald + " flipX", Player(game.Shows[1]));
-        string retry = Player(game.Shows[2]);
+        Assert.Contains(Emerald + " flipX", Game.Player(game.Shows[1]));
+        string retry = Game.Player(game.Shows[2]);
         Assert.Equal((27f, -8.5f), Game.Pos(retry));
         Assert.Contains(Skyblue + " Player2:off", retry);
         Assert.NotNull(Game.Line(game.Shows[2], "AreaSystem/Area2"));
@@ -68,7 +65,7 @@ public class ProgressTests
     public void SavePointSavesNothingUnderElevation()
     {
         var game = new Game().Play(Elevation + "hold RightArrow 215\nwait 30\nR\nwait 2\nshow\n");
-        Assert.Equal((-12f, -8.5f), Game.Pos(Player(game.LastShow)));
+        Assert.Equal((-12f, -8.5f), Game.Pos(Game.Player(game.LastShow)));
         Assert.NotNull(Game.Line(game.LastShow, "AreaSystem/Area1"));
     }
 
@@ -77,19 +74,19 @@ public class ProgressTests
     {
         // Emerald steps on the first two plates of a sequence in the upper room (a timer starts),
         // then comes down onto the save point.
-        var game = new Game().Play(Enter + "Space\nRightArrow\nSpace\nhold UpArrow 42\nhold RightArrow 175\nhold UpArrow 30\nwait 5\n"
+        var game = new Game().Play(Game.Enter + "Space\nRightArrow\nSpace\nhold UpArrow 42\nhold RightArrow 175\nhold UpArrow 30\nwait 5\n"
             + "hold RightArrow 20\nwait 5\nhold DownArrow 90\nwait 5\nshow\nR\nwait 2\nshow\n");
         Assert.True(Notice(game.Shows[0], "TimerActivating"));
         Assert.False(Notice(game.Shows[0], "SavePointActive"));
-        Assert.Equal((27f, -8.5f), Game.Pos(Player(game.Shows[0])));
-        Assert.Equal((-12f, -8.5f), Game.Pos(Player(game.Shows[1])));
+        Assert.Equal((27f, -8.5f), Game.Pos(Game.Player(game.Shows[0])));
+        Assert.Equal((-12f, -8.5f), Game.Pos(Game.Player(game.Shows[1])));
     }
 
     [Fact]
     public void RecordWritesTheServerTheMapAndTheSlot()
     {
         // Emerald takes piece 1, passes the save point, takes piece 2 and records twice.
-        var game = new Game().Play(Enter + "Space\nRightArrow\nSpace\nwait 30\n" + ToRecord + "Space\nshow\nSpace\nwait 2\nshow\n"
+        var game = new Game().Play(Game.Enter + "Space\nRightArrow\nSpace\nwait 30\n" + ToRecord + "Space\nshow\nSpace\nwait 2\nshow\n"
             + "Space\nRightArrow\nSpace\nwait 60\nshow\nRightArrow\nSpace\nwait 60\nshow\n" + ToPiece1 + "show\n");
         string record = game.Shows[0];
         Assert.Contains("text=\"현재 2  /  총 3\"", Game.Line(record, Record + "/ServerPieceState"));
@@ -115,34 +112,34 @@ public class ProgressTests
     [Fact]
     public void ChangePointChangesToItsCharacterAndItsSuite()
     {
-        var game = new Game().Play(Enter + ToChange + "Space\nwait 1\nshow\nwait 30\nshow\nSpace\nwait 1\nshow\n");
+        var game = new Game().Play(Game.Enter + ToChange + "Space\nwait 1\nshow\nwait 30\nshow\nSpace\nwait 1\nshow\n");
         string show = game.Shows[0];
         Assert.True(Plays(show, "ChangePointActive"));
         Assert.NotNull(Game.Line(show, "Player/ChangeEffect"));
         Assert.NotNull(Game.Line(show, Area2 + "CharacterSpecificSuite/EmeraldSuite"));
         Assert.Null(Game.Line(show, Area2 + "CharacterSpecificSuite/SkyblueSuite"));
-        Assert.Contains(Emerald, Player(game.Shows[1]));
+        Assert.Contains(Emerald, Game.Player(game.Shows[1]));
         Assert.True(Notice(game.Shows[2], "IdenticalCharacter"));
     }
 
     [Fact]
     public void InclusivePointOpensThePickerAndAnIconChangesCharacter()
     {
-        var game = new Game().Play(Enter + "Space\nhold UpArrow 10\nshow\nRightArrow\nSpace\nwait 30\nshow\n");
+        var game = new Game().Play(Game.Enter + "Space\nhold UpArrow 10\nshow\nRightArrow\nSpace\nwait 30\nshow\n");
         string picker = game.Shows[0];
         const string List = "UISystem/InclusiveChange/InclusiveChangeWindow/IconList/CharacterIcon";
         Assert.Contains(Skyblue, Game.Line(picker, List + "0/CharacterImage"));
         Assert.Contains(Emerald, Game.Line(picker, List + "1/CharacterImage"));
-        Assert.Contains("pos=(-12,-8.5) velocity=(0,0)", Player(picker));
+        Assert.Contains("pos=(-12,-8.5) velocity=(0,0)", Game.Player(picker));
         Assert.Null(Game.Line(game.LastShow, "UISystem/InclusiveChange/InclusiveChangeWindow"));
-        Assert.Contains(Emerald, Player(game.LastShow));
+        Assert.Contains(Emerald, Game.Player(game.LastShow));
     }
 
     [Fact]
     public void FormulaSuiteHidesBelowTheSlotsFormulaOnEveryStart()
     {
         const string Suite = "AreaSystem/Area1/PlayFormulaSpecificSuite";
-        Assert.NotNull(Game.Line(new Game().Play(Enter + "show\n").LastShow, Suite));
+        Assert.NotNull(Game.Line(new Game().Play(Game.Enter + "show\n").LastShow, Suite));
         var game = new Game().Play(Elevation + "show\n");
         Assert.Null(Game.Line(game.LastShow, Suite));
         // The slot chosen again on a new start keeps its formula.
@@ -155,13 +152,13 @@ public class ProgressTests
     public void SkillWorksInsideAZoneUntilEveryOverlappingZoneIsLeft()
     {
         // Room 1's zone, then room 2's pair: out of one, still in the other, then out of both.
-        var game = new Game().Play(Enter + "hold RightArrow 50\nwait 30\nSpace\nwait 3\nshow\n"
+        var game = new Game().Play(Game.Enter + "hold RightArrow 50\nwait 30\nSpace\nwait 3\nshow\n"
             + "hold RightArrow 211\nwait 30\nhold LeftArrow 6\nwait 30\nshow\nSpace\nwait 3\nshow\nwait 30\nSpace\nwait 3\nshow\n");
-        Assert.Contains("velocity=(36,0)", Player(game.Shows[0]));
+        Assert.Contains("velocity=(36,0)", Game.Player(game.Shows[0]));
         Assert.True(Plays(game.Shows[0], "PlayerSkillDash"));
         Assert.Contains("sprite=SkillPointAActive", Game.Line(game.Shows[1], Area2 + "SkillPointA"));
         Assert.Contains("sprite=SkillPointBUnactive", Game.Line(game.Shows[1], Area2 + "SkillPointB"));
-        Assert.Contains("velocity=(-36,0)", Player(game.Shows[2]));
-        Assert.Contains("velocity=(0,-1.2)", Player(game.Shows[3]));
+        Assert.Contains("velocity=(-36,0)", Game.Player(game.Shows[2]));
+        Assert.Contains("velocity=(0,-1.2)", Game.Player(game.Shows[3]));
     }
 }
