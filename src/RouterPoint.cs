@@ -27,11 +27,15 @@ public class RouterPoint : MonoBehaviour
     public Sprite ActiveSprite;
 
 
+    // A retry restores PlaySystem's copies: show them again.
+    private void Awake() { Player.PlayerRetryNotify += OnEnable; }
+    private void OnDestroy() { Player.PlayerRetryNotify -= OnEnable; }
+
     private void OnEnable()
     {
         try
         {
-            RouterPointInfo = PlaySystem.Component.ServerComponent.Information.RouterPointsInfo[ID];
+            RouterPointInfo = PlaySystem.Component.RouterPointsInfo[ID];
         }
         catch (System.Exception)
         {
@@ -52,6 +56,8 @@ public class RouterPoint : MonoBehaviour
                 if (ServerSystem.Component.ServerIconInformations[RouterPointInfo.sideServer].isAccessible)
                 {
                     RouterPointInfo.release = true;
+                    PlaySystem.Component.RouterPointsInfo[ID] = RouterPointInfo;
+                    PlaySystem.Component.ServerComponent.Information.RouterPointsInfo[ID] = RouterPointInfo;
                     PlaySystem.Component.ServerComponent.FileModify<RouterPointInformation>(ServerInformation.OffsetType.RouterPoint, ID, RouterPointInfo);
 
                     this.GetComponent<SpriteRenderer>().sprite = ActiveSprite;

@@ -13,12 +13,16 @@ public class ServerPiece : MonoBehaviour
     public Sprite NormalSprite;
     public Sprite ActiveSprite;
 
+    // A retry restores PlaySystem's copies: show them again.
+    void Awake() { Player.PlayerRetryNotify += OnEnable; }
+    void OnDestroy() { Player.PlayerRetryNotify -= OnEnable; }
+
     void OnEnable()
     {
         //현재 서버와 선택한 아이콘의 정보가 일치하는지 확인
         try
         {
-            ServerPieceInfo = PlaySystem.Component.ServerComponent.Information.ServerPiecesInfo[ID];
+            ServerPieceInfo = PlaySystem.Component.ServerPiecesInfo[ID];
         }
         catch (Exception)
         {

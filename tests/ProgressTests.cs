@@ -47,6 +47,25 @@ public class ProgressTests
     }
 
     [Fact]
+    public void APieceTakenStaysTakenWhenItsRoomOpensAgain()
+    {
+        // Piece 1, back into room 1, then up to the piece (shown) and over it.
+        var game = new Game().Play(Game.Enter + ToPiece1 + "hold LeftArrow 35\nwait 30\nhold RightArrow 25\nwait 30\nshow\nhold RightArrow 10\nwait 2\nshow\n");
+        Assert.Contains("color=RGBA(1.000, 1.000, 1.000, 0.000)", Game.Line(game.Shows[0], Area2 + "ServerPiece1"));
+        Assert.False(Notice(game.LastShow, "ServerPieceCollect"));
+    }
+
+    [Fact]
+    public void ARouterPointReleasedOnEnteringIsRecorded()
+    {
+        // A record opens 하135; there, the router point toward 하123 is released at once.
+        var game = new Game().Play(Game.Enter + ToRecord + "Space\nSpace\nwait 2\nSpace\nRightArrow\nSpace\nwait 60\nRightArrow\nSpace\nwait 60\n"
+            + ToRecord + "Space\nshow\n");
+        Assert.StartsWith("하135", game.LastShow);
+        Assert.Contains("text=\"하123 접근 가능\"", Game.Line(game.LastShow, Record + "/RouterPointState"));
+    }
+
+    [Fact]
     public void RetryReturnsToTheSavePointWithItsCharacterDirectionAreaAndPieces()
     {
         // Past the save point: piece 2, Emerald at the change point, a turn left; then retry and record.
@@ -58,7 +77,8 @@ public class ProgressTests
         Assert.Equal((27f, -8.5f), Game.Pos(retry));
         Assert.Contains(Skyblue + " Player2:off", retry);
         Assert.NotNull(Game.Line(game.Shows[2], "AreaSystem/Area2"));
-        Assert.Contains("text=\"현재 1  /  총 3\"", Game.Line(game.LastShow, Record + "/ServerPieceState"));
+        // Piece 2, taken after the save, is back and taken again.
+        Assert.Contains("text=\"현재 2  /  총 3\"", Game.Line(game.LastShow, Record + "/ServerPieceState"));
     }
 
     [Fact]
