@@ -31,10 +31,9 @@ public class ServerSelectUISystem : ParticularUISystem
         SelectionInitialize();
         TargetTransform = CurrentSelectOption.gameObject.GetComponent<RectTransform>();
 
-        // The list is placed at once so the first frame does not start far away. This sets the
-        // target's position, not its negation; Update then eases the list toward the negated
-        // position.
-        ServerIconListTransform.anchoredPosition = TargetTransform.anchoredPosition;
+        // The list is placed at once, at the negated position Update eases toward, so the first
+        // frame does not start far away.
+        ServerIconListTransform.anchoredPosition = TargetTransform.anchoredPosition * -1;
     }
 
     private void Update()

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,6 +38,9 @@ public class WriteOffCheckWindowButton : SelectOptionUI
                 // before the file list is refreshed.
                 SinabroSystem.Component.CurrentFileInformation = new FileInformation(SinabroSystem.Component.CurrentFile, SinabroSystem.PlayFormulaType.Standard, false, false, 0, false);
                 SinabroSystem.Component.FileModifyToFileInformation();
+                // The file's progress goes with it, so a new game copies the standard files again.
+                string progressPath = SinabroSystem.Component.CustomerDirectoryPath + "\\" + SinabroSystem.Component.CurrentFile.ToString();
+                if (Directory.Exists(progressPath)) Directory.Delete(progressPath, true);
 
                 // Refreshes the file selection UI so it shows the cleared file.
                 UISystem.Component.EventOperation(UISystem.Type.FileSelect, UISystem.Type.FileOptionSelect, SinabroSystem.Component.CurrentFile, SinabroSystem.Component.CurrentPlayFormula, false);

@@ -20,6 +20,12 @@ public sealed class Game
     /// <summary>From a new slot: into server 하123, standing at the start as Skyblue.</summary>
     public const string Enter = NewSlot + "Space\nwait 45\n";
 
+    /// <summary>From a new slot: Skyblue takes pieces 1 and 2, passes the save point and records, which opens 하135.</summary>
+    public const string Recorded = Enter + "hold RightArrow 230\nwait 30\nSpace\nSpace\nwait 2\n";
+
+    /// <summary>After Recorded: the map through the record point's window, then into 하135.</summary>
+    public const string Into135 = Recorded + "Space\nRightArrow\nSpace\nwait 60\nRightArrow\nSpace\nwait 60\n";
+
     /// <summary>At the start's picker: choose character n (Player.CharacterType order).</summary>
     public static string Pick(int n) { return "Space\n" + string.Concat(Enumerable.Repeat("RightArrow\n", n)) + "Space\nwait 2\n"; }
 

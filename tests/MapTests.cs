@@ -43,6 +43,14 @@ public class MapTests
     }
 
     [Fact]
+    public void BackOnTheMapTheListStartsWithTheCurrentServerCentred()
+    {
+        var game = new Game().Play(Game.Into135 + "Escape\nDownArrow\nDownArrow\nSpace\nwait 4\nshow\n");
+        Assert.StartsWith("SelectServer", game.LastShow);
+        Assert.InRange(Game.Pos(Game.Line(game.LastShow, List)).x, -201, -199);
+    }
+
+    [Fact]
     public void SpaceEntersAnAccessibleServerThroughLoadServer()
     {
         var game = new Game().Play(Game.NewSlot + "RightArrow\nSpace\nshow\nLeftArrow\nSpace\nwait 3\nshow\nwait 40\nshow\n");

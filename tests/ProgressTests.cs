@@ -59,8 +59,7 @@ public class ProgressTests
     public void ARouterPointReleasedOnEnteringIsRecorded()
     {
         // A record opens 하135; there, the router point toward 하123 is released at once.
-        var game = new Game().Play(Game.Enter + ToRecord + "Space\nSpace\nwait 2\nSpace\nRightArrow\nSpace\nwait 60\nRightArrow\nSpace\nwait 60\n"
-            + ToRecord + "Space\nshow\n");
+        var game = new Game().Play(Game.Into135 + ToRecord + "Space\nshow\n");
         Assert.StartsWith("하135", game.LastShow);
         Assert.Contains("text=\"하123 접근 가능\"", Game.Line(game.LastShow, Record + "/RouterPointState"));
     }

@@ -119,6 +119,16 @@ public class TitleTests
     }
 
     [Fact]
+    public void WriteOffClearsTheSlotsProgressFiles()
+    {
+        var game = new Game().Play(Game.Recorded);
+        game.Play(Game.ToMenu + "Space\nSpace\nDownArrow\nSpace\nRightArrow\nSpace\nSpace\nSpace\nDownArrow\nSpace\nwait 30\nshow\n");
+        Assert.StartsWith("SelectServer", game.LastShow);
+        Assert.Contains("color=RGBA(0.706, 0.706, 0.706, 1.000)", Game.Line(game.LastShow, "UISystem/ServerSelect/IconList/ServerIcon0/Piece0"));
+        Assert.Contains("0.580)", Game.Line(game.LastShow, "UISystem/ServerSelect/IconList/ServerIcon1"));
+    }
+
+    [Fact]
     public void SettingsChangeWithinTheirRangesAndAreSavedOnClose()
     {
         const string script = Game.ToMenu + "DownArrow\nSpace\nSpace\nLeftArrow\nLeftArrow\nLeftArrow\nshow\nEscape\n"
