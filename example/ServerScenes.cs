@@ -144,14 +144,17 @@ public static partial class Scenes
         foreach (Server.ServerForm form in Enum.GetValues(typeof(Server.ServerForm)))
             Make<SpriteRenderer>("Scenery" + form, sceneries).sprite = Blank("Scenery" + form, 36, 20);
 
-        var areas = Make<AreaSystem>("AreaSystem");
-        areas.startAreaID = 1;
         // Rooms 1 and 2 side by side in groups 1 and 2; room 3, above room 2, shares its group.
+        // The rooms are made first so that they wake before AreaSystem, as a script execution order would have it.
+        var rooms = new Area[3];
         for (int id = 1; id <= 3; id++)
         {
-            var area = Make<Area>("Area" + id, areas.transform, id == 1 ? 0 : 36, id == 3 ? 20 : 0);
-            Serialized(area, "areaID", id);
+            rooms[id - 1] = Make<Area>("Area" + id, null, id == 1 ? 0 : 36, id == 3 ? 20 : 0);
+            Serialized(rooms[id - 1], "areaID", id);
         }
+        var areas = Make<AreaSystem>("AreaSystem");
+        areas.startAreaID = 1;
+        foreach (Area room in rooms) room.transform.parent = areas.transform;
         Transform area1 = areas.transform.GetChild(0), area2 = areas.transform.GetChild(1);
         Platform(area1, "Floor", 0, -9.5f, 36, 1);
         // A ceiling over the start, for characters that fall upward.

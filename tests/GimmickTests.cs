@@ -253,6 +253,24 @@ public class GimmickTests
     }
 
     [Fact]
+    public void TheInducedBeamTurnedTowardEmeraldDamagesIt()
+    {
+        // At (11,1.5), clear of the platform, the beam turns about 42 degrees down to Emerald.
+        var game = new Game().Play(Game.Enter + Emerald + "hold UpArrow 50\nhold RightArrow 115\nwait 150\nshow\n");
+        Assert.True(Damaged(game.LastShow));
+    }
+
+    [Fact]
+    public void APlateTurningSolidAroundEmeraldPushesItOutTheShortWay()
+    {
+        // From above, down into the right plate's square (x -16.5..-15.5) by 0.1; then a turn right.
+        var game = new Game().Play(Game.Enter + Emerald + "hold UpArrow 90\nhold LeftArrow 17\nhold DownArrow 12\nwait 3\nRightArrow\nwait 5\nshow\n");
+        var (x, y) = Game.Pos(Game.Player(game.LastShow));
+        Assert.InRange(x, -15.1f, -14.9f);
+        Assert.InRange(y, 6f, 6.4f);
+    }
+
+    [Fact]
     public void DandelionIsDamagedOnAPlatformAndPinkWhenItsTriggerTouchesOne()
     {
         // Pink lands on the box by the start, goes up and left to the box at (-14,-6), then LeftArrow takes

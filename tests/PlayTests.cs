@@ -118,6 +118,16 @@ public class PlayTests
     }
 
     [Fact]
+    public void RoomsOfAGroupOpenAndCloseTogether()
+    {
+        var game = new Game().Play(Game.Enter + "hold RightArrow 200\nshow\nhold LeftArrow 100\nshow\n");
+        Assert.NotNull(Game.Line(game.Shows[0], "AreaSystem/Area2"));
+        Assert.NotNull(Game.Line(game.Shows[0], "AreaSystem/Area3"));
+        Assert.Null(Game.Line(game.Shows[1], "AreaSystem/Area2"));
+        Assert.Null(Game.Line(game.Shows[1], "AreaSystem/Area3"));
+    }
+
+    [Fact]
     public void EscapePausesAndTheMenuResumesOpensSettingsOrLeavesForTheMap()
     {
         const string menu = "UISystem/EscMenu/EscMenuWindow";

@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine (not Unity itself): plain 2D physics. Bodies move by their velocity
-// each fixed step and stop at solid boxes; boxes stay axis-aligned; there is no engine gravity.
+// each fixed step and stop at solid boxes, which stay axis-aligned; trigger overlaps honour a box's
+// z rotation; there is no engine gravity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +23,22 @@ namespace UnityEngine
         public bool isTrigger;
 
         internal virtual Bounds WorldBounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+        /// <summary>The corners in turn, turned with the offset about the position by the z rotation.</summary>
+        internal Vector2[] Corners
+        {
+            get
+            {
+                Bounds b = WorldBounds;
+                Vector2 pivot = transform.position;
+                float angle = transform.eulerAngles.z * Mathf.Deg2Rad, cos = Mathf.Cos(angle), sin = Mathf.Sin(angle);
+                return new[] { new Vector2(-1, -1), new Vector2(1, -1), new Vector2(1, 1), new Vector2(-1, 1) }.Select(k =>
+                {
+                    Vector2 p = (Vector2)b.center - pivot + new Vector2(k.x * b.extents.x, k.y * b.extents.y);
+                    return pivot + new Vector2(p.x * cos - p.y * sin, p.x * sin + p.y * cos);
+                }).ToArray();
+            }
+        }
 
         public Rigidbody2D attachedRigidbody
         {
@@ -115,6 +132,19 @@ namespace UnityEngine
             return a.min.x < b.max.x + margin && b.min.x < a.max.x + margin && a.min.y < b.max.y + margin && b.min.y < a.max.y + margin;
         }
 
+        /// <summary>Separating-axis test of two turned boxes, given by their corners in turn; touching edges do not overlap.</summary>
+        static bool Overlap(Vector2[] a, Vector2[] b)
+        {
+            foreach (Vector2[] box in new[] { a, b })
+                for (int i = 0; i < 2; i++)
+                {
+                    Vector2 axis = box[i + 1] - box[i];
+                    Func<Vector2, float> along = p => p.x * axis.x + p.y * axis.y;
+                    if (a.Max(along) <= b.Min(along) || b.Max(along) <= a.Min(along)) return false;
+                }
+            return true;
+        }
+
         internal static void Forget(Component c)
         {
             if (c is Collider2D col)
@@ -134,6 +164,7 @@ namespace UnityEngine
                 if (body.destroyed) continue;
                 Collider2D own = body.gameObject.components.OfType<Collider2D>().FirstOrDefault(c => c.enabled && !c.isTrigger && !c.destroyed);
                 List<Collider2D> solids = colliders.Where(c => !c.isTrigger && c.attachedRigidbody != body && (own == null || !ignored.Contains((own, c)))).ToList();
+                PushOut(body, own, solids);
                 MoveAxis(body, own, solids, body.velocity.x * dt, 0);
                 MoveAxis(body, own, solids, body.velocity.y * dt, 1);
             }
@@ -145,7 +176,7 @@ namespace UnityEngine
                     Collider2D a = colliders[i], b = colliders[j];
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if ((ra == null && rb == null) || ra == rb || ignored.Contains((a, b))) continue;
-                    if (Overlap(a.WorldBounds, b.WorldBounds, a.isTrigger || b.isTrigger ? 0 : Contact * 2)) now.Add((a, b));
+                    if (a.isTrigger || b.isTrigger ? Overlap(a.Corners, b.Corners) : Overlap(a.WorldBounds, b.WorldBounds, Contact * 2)) now.Add((a, b));
                 }
             var previous = touching;
             touching = now;
@@ -153,6 +184,20 @@ namespace UnityEngine
                 Notify(pair.Item1, pair.Item2, "Enter");
             foreach (var pair in previous.Where(p => !now.Contains(p) && !now.Contains((p.Item2, p.Item1))).ToList())
                 Notify(pair.Item1, pair.Item2, "Exit");
+        }
+
+        /// <summary>A body found inside a solid box is pushed out along the smallest overlap.</summary>
+        static void PushOut(Rigidbody2D body, Collider2D own, List<Collider2D> solids)
+        {
+            if (own == null) return;
+            foreach (Collider2D solid in solids)
+            {
+                Bounds me = own.WorldBounds, other = solid.WorldBounds;
+                float left = other.min.x - me.max.x, right = other.max.x - me.min.x, down = other.min.y - me.max.y, up = other.max.y - me.min.y;
+                if (left > -Contact || right < Contact || down > -Contact || up < Contact) continue;
+                float x = -left < right ? left : right, y = -down < up ? down : up;
+                body.transform.position += Math.Abs(x) < Math.Abs(y) ? new Vector3(x, 0, 0) : new Vector3(0, y, 0);
+            }
         }
 
         static void MoveAxis(Rigidbody2D body, Collider2D own, List<Collider2D> solids, float delta, int axis)
