@@ -170,13 +170,14 @@ namespace UnityEngine
             }
 
             var now = new HashSet<(Collider2D, Collider2D)>();
+            Dictionary<Collider2D, Vector2[]> corners = colliders.ToDictionary(c => c, c => c.Corners);
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if ((ra == null && rb == null) || ra == rb || ignored.Contains((a, b))) continue;
-                    if (a.isTrigger || b.isTrigger ? Overlap(a.Corners, b.Corners) : Overlap(a.WorldBounds, b.WorldBounds, Contact * 2)) now.Add((a, b));
+                    if (a.isTrigger || b.isTrigger ? Overlap(corners[a], corners[b]) : Overlap(a.WorldBounds, b.WorldBounds, Contact * 2)) now.Add((a, b));
                 }
             var previous = touching;
             touching = now;
