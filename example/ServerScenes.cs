@@ -144,12 +144,13 @@ public static partial class Scenes
         foreach (Server.ServerForm form in Enum.GetValues(typeof(Server.ServerForm)))
             Make<SpriteRenderer>("Scenery" + form, sceneries).sprite = Blank("Scenery" + form, 36, 20);
 
-        // Rooms 1 and 2 side by side in groups 1 and 2; room 3, above room 2, shares its group.
+        // Rooms 1 and 2 side by side in groups 1 and 2; room 3 above room 2, room 4 right of room 2
+        // and room 5 above room 4. Rooms 2 to 5 make one group in 하123; in 하135 room 5 has a group of its own.
         // The rooms are made first so that they wake before AreaSystem, as a script execution order would have it.
-        var rooms = new Area[3];
-        for (int id = 1; id <= 3; id++)
+        var rooms = new Area[5];
+        for (int id = 1; id <= 5; id++)
         {
-            rooms[id - 1] = Make<Area>("Area" + id, null, id == 1 ? 0 : 36, id == 3 ? 20 : 0);
+            rooms[id - 1] = Make<Area>("Area" + id, null, id == 1 ? 0 : id <= 3 ? 36 : 72, id % 2 == 1 && id > 1 ? 20 : 0);
             Serialized(rooms[id - 1], "areaID", id);
         }
         var areas = Make<AreaSystem>("AreaSystem");

@@ -57,12 +57,14 @@ public class AreaSystem : MonoBehaviour
         Player.OnActive = true;
     }
     /// <summary>
-    /// Walks through neighbours sharing the same areaNum. The weight records the direction of
-    /// arrival (1 left, 2 right, 3 down, 4 up) so the walk never steps straight back. Only the
-    /// first matching direction is followed, so a group is treated as a chain.
+    /// Walks through every neighbour sharing the same areaNum, skipping rooms already switched on.
+    /// The weight records the direction of arrival (1 left, 2 right, 3 down, 4 up) so the walk
+    /// never steps straight back.
     /// </summary>
     void RecursiveActiveArea(int areaID, int directionWeight)
     {
+        if (CurrentActiveArea.Contains(areaID))
+            return;
         Area area = Areas[areaID];
         area.gameObject.SetActive(true);
         CurrentActiveArea.Add(areaID);
@@ -72,17 +74,17 @@ public class AreaSystem : MonoBehaviour
         {
             RecursiveActiveArea(area.Information.leftAreaID, 1);
         }
-        else if (directionWeight != 1 && area.Information.rightAreaID != 0 &&
+        if (directionWeight != 1 && area.Information.rightAreaID != 0 &&
             area.Information.areaNum == Areas[area.Information.rightAreaID].Information.areaNum)
         {
             RecursiveActiveArea(area.Information.rightAreaID, 2);
         }
-        else if (directionWeight != 4 && area.Information.downAreaID != 0 &&
+        if (directionWeight != 4 && area.Information.downAreaID != 0 &&
             area.Information.areaNum == Areas[area.Information.downAreaID].Information.areaNum)
         {
             RecursiveActiveArea(area.Information.downAreaID, 3);
         }
-        else if (directionWeight != 3 && area.Information.upAreaID != 0 &&
+        if (directionWeight != 3 && area.Information.upAreaID != 0 &&
             area.Information.areaNum == Areas[area.Information.upAreaID].Information.areaNum)
         {
             RecursiveActiveArea(area.Information.upAreaID, 4);

@@ -120,11 +120,19 @@ public class PlayTests
     [Fact]
     public void RoomsOfAGroupOpenAndCloseTogether()
     {
+        // In 하123 rooms 2 to 5 make a square of one group.
         var game = new Game().Play(Game.Enter + "hold RightArrow 200\nshow\nhold LeftArrow 100\nshow\n");
-        Assert.NotNull(Game.Line(game.Shows[0], "AreaSystem/Area2"));
-        Assert.NotNull(Game.Line(game.Shows[0], "AreaSystem/Area3"));
-        Assert.Null(Game.Line(game.Shows[1], "AreaSystem/Area2"));
-        Assert.Null(Game.Line(game.Shows[1], "AreaSystem/Area3"));
+        for (int id = 2; id <= 5; id++)
+        {
+            Assert.NotNull(Game.Line(game.Shows[0], "AreaSystem/Area" + id));
+            Assert.Null(Game.Line(game.Shows[1], "AreaSystem/Area" + id));
+        }
+
+        // In 하135 room 2 has its group's rooms 3 above and 4 beside it; room 5 is of another group.
+        var other = new Game().Play(Game.Into135 + "hold RightArrow 200\nshow\n");
+        Assert.NotNull(Game.Line(other.LastShow, "AreaSystem/Area3"));
+        Assert.NotNull(Game.Line(other.LastShow, "AreaSystem/Area4"));
+        Assert.Null(Game.Line(other.LastShow, "AreaSystem/Area5"));
     }
 
     [Fact]
