@@ -267,8 +267,8 @@ public class ServerSystem : MonoBehaviour
             {
                 ServerIconInformationsFile.Read(tableBytes, 0, 4);
                 ServerTable table = (ServerTable)BitConverter.ToInt32(tableBytes, 0);
-                ServerIconInformationCursor.Add(table, ServerIconInformationsFile.Position);
-                ServerIconInformations.Add(table, (ServerIconInformation)formatter.Deserialize(ServerIconInformationsFile));
+                ServerIconInformationCursor[table] = ServerIconInformationsFile.Position;
+                ServerIconInformations[table] = (ServerIconInformation)formatter.Deserialize(ServerIconInformationsFile);
             }
 
             FileClose();
