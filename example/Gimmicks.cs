@@ -2,7 +2,7 @@
 // only harmless triggers; the rest stands in the upper halves of the rooms.
 //   Room 1: lamps and gate, indicator light, boxes for Pink, perceive plates, pulsar, transmitter,
 //           repeater and temporary wall, two laser pads, a spike for Emerald.
-//   Room 2: plate switch and colplates, sequence counters (one with a gate, two more to fill the timers).
+//   Room 2: plate switch and colplates, sequence counters (one with a gate, three more for the timers).
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Tilemaps;
@@ -84,11 +84,12 @@ public static partial class Scenes
         }
 
         // A run of three plates and its gate at y = 6; two runs of two up the column x = 23 fill the
-        // other timers.
+        // other timers, and a fourth run past the gate takes a timer after they close.
         var sequence = Sequence("SequenceCounter", area2, (-9, 6, 0), (-5, 6, 180), (-1, 6, 120));
         Solid("SequenceGate", sequence.transform, 3, 6, 1, 3, "Obstacle").AddComponent<SequenceGate>();
         Sequence("SequenceCounterA", area2, (-13, 2, 0), (-15, 9, 600));
         Sequence("SequenceCounterB", area2, (-13, 4, 0), (-13, 9, 600));
+        Sequence("SequenceCounterC", area2, (9, 6, 0), (13, 6, 600));
     }
 
     /// <summary>A trigger box with no tag.</summary>

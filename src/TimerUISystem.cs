@@ -115,12 +115,13 @@ public class TimerUISystem : ParticularUISystem
 
 
     /// <summary>
-    /// Round-robin through the pool; it is kept from repeating a slot in use because ActiveAll
-    /// blocks new timers once all are taken.
+    /// Round-robin through the pool, passing over slots in use; ActiveAll blocks new timers once
+    /// all are taken, so a free slot is always found.
     /// </summary>
     private TimerText GetTimer()
     {
-        index = (index + 1) % TimerTexts.Length;
+        do { index = (index + 1) % TimerTexts.Length; }
+        while (TimerTexts[index].gameObject.activeSelf);
         return TimerTexts[index];
     }
 

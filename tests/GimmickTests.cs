@@ -156,6 +156,19 @@ public class GimmickTests
     }
 
     [Fact]
+    public void ATimerOpenedAfterALaterOneClosedTakesAFreeSlot()
+    {
+        // Counter A's first plate (slot 0), the run of three (slot 1, closed at its end), counter C
+        // past the gate (slot 2), then back to counter B's first plate while A still runs.
+        var game = new Game().Play(Game.Enter + Emerald + "hold UpArrow 42\nhold RightArrow 175\nhold UpArrow 10\nhold RightArrow 20\nhold UpArrow 20\n"
+            + "hold RightArrow 20\nwait 5\nhold RightArrow 20\nwait 5\nhold RightArrow 50\nhold LeftArrow 118\nhold DownArrow 10\nwait 5\nshow\n");
+        const string Timer = "UISystem/Timer/TimerWindow/TimerText";
+        Assert.Contains("text=\"05:", Game.Line(game.LastShow, Timer + "0"));
+        Assert.Contains("text=\"09:", Game.Line(game.LastShow, Timer + "1"));
+        Assert.Contains("text=\"07:", Game.Line(game.LastShow, Timer + "2"));
+    }
+
+    [Fact]
     public void TheFirstPacketToReachTheTemporaryWallOpensItAndIsTakenBack()
     {
         var game = new Game().Play(Game.Enter + "wait 139\nshow\nwait 1\nshow\nwait 60\nshow\n");
