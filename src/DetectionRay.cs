@@ -12,13 +12,13 @@ public class DetectionRay : MonoBehaviour
         new HashSet<string>() { "Player" };
     private bool isDetect;
     public bool IsDetect => isDetect;
-    private Queue<Transform> DetectedTransforms;
+    private List<Transform> DetectedTransforms;
 
     private void Awake()
     {
         PlayerTF = null;
         isDetect = false;
-        DetectedTransforms = new Queue<Transform>();
+        DetectedTransforms = new List<Transform>();
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -29,7 +29,7 @@ public class DetectionRay : MonoBehaviour
             {
                 PlayerTF = collision.gameObject.transform;
             }
-            DetectedTransforms.Enqueue(collision.gameObject.transform);
+            DetectedTransforms.Add(collision.gameObject.transform);
             isDetect = true;
         }
     }
@@ -38,20 +38,16 @@ public class DetectionRay : MonoBehaviour
     {
         if (CollisionTag.Contains(collision.gameObject.tag))
         {
-            // Assumes exits come in the same order as entries, since the queue drops its oldest
-            // transform whatever collider left.
-            DetectedTransforms.Dequeue();
+            DetectedTransforms.Remove(collision.gameObject.transform);
             if (DetectedTransforms.Count == 0)
             {
                 PlayerTF = null;
             }
             else
             {
-                PlayerTF = DetectedTransforms.Peek();
+                PlayerTF = DetectedTransforms[0];
             }
-            // Cleared on any exit even if others remain inside, so IsDetect can read false while
-            // PlayerTF is still set.
-            isDetect = false;
+            isDetect = DetectedTransforms.Count > 0;
         }
     }
 }
