@@ -7,7 +7,7 @@ public class LoadSystem : MonoBehaviour
 
     void Awake()
     {
-        LoadSystemID = this.GetInstanceID();
+        LoadSystemID = this.gameObject.GetInstanceID();
 
         foreach (GameObject i in GameObject.FindObjectsOfType<GameObject>())
         {

@@ -64,7 +64,7 @@ public class MapTests
         Assert.True(File.Exists(Path.Combine(game.DataPath, "Files", "PlayInformation", "서류철1", "Server", "하123")));
         Assert.Null(Game.Line(show, "SceneSystem/LoadingUI"));
         Assert.NotNull(Game.Line(show, "UISystem/EscMenu"));
-        Assert.NotNull(Game.Line(show, "LoadSystem"));
+        Assert.Null(Game.Line(show, "LoadSystem"));
         string player = Game.Line(show, "Player");
         Assert.Equal((-12f, -8.5f), Game.Pos(player));
         Assert.Contains("color=RGBA(0.322, 0.714, 0.949, 1.000)", player);
