@@ -59,8 +59,8 @@ public class PacketDevice : MonoBehaviour
             UpMuzzle.SetActive(false);
         }
 
-        // The instance ID marks packets this device sent so its own receiver can ignore them.
-        DeviceID = GetInstanceID();
+        // The object's instance ID marks packets this device sent, so its own collider and receiver ignore them.
+        DeviceID = gameObject.GetInstanceID();
         DeviceTransform = GetComponent<Transform>();
     }
 
