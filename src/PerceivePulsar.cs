@@ -55,7 +55,12 @@ public class PerceivePulsar : MonoBehaviour
 
     private void OnEnable()
     {
+        // A leg cut short by a disable restarts from the origin, its arrow turned back if it was
+        // left reversed.
+        if (reverseWeight < 0)
+            AngleVector.z += -180;
         reverseWeight = 1;
+        currentMoveCount = 1;
 
         PerceivePulsarTF.position = OriginPosition;
         PerceivePulsarRB.velocity = Player.AxDirToVec2[Player.SetAD(moveDirection, moveAxis)] * moveVelocity;

@@ -100,6 +100,15 @@ public class GimmickTests
         // The arrow flips with the direction.
         Assert.Contains("rot=90", Game.Line(game.Shows[top], A1 + "PerceivePulsar/Arrow"));
         Assert.Contains("rot=-90", Game.Line(game.Shows[bottom], A1 + "PerceivePulsar/Arrow"));
+
+        // Its room closed while it went down; opened again, it runs a whole leg up with its arrow up.
+        var back = new Game().Play(Game.Enter + "wait 100\nhold RightArrow 160\nhold LeftArrow 20\n" + string.Concat(Enumerable.Repeat("show\nwait 1\n", 95)));
+        string[] again = back.Shows.Select(s => Game.Line(s, A1 + "PerceivePulsar")).ToArray();
+        string arrow = Game.Line(back.Shows[0], A1 + "PerceivePulsar/Arrow");
+        float rot = float.Parse(arrow.Substring(arrow.IndexOf("rot=") + 4).Split(' ')[0]);
+        Assert.Equal(270f, (rot % 360 + 360) % 360);
+        int turn = Array.FindIndex(again, l => l.Contains("velocity=(0,-2)"));
+        Assert.InRange(Game.Pos(again[turn - 1]).y, 6.9f, 7f);
     }
 
     [Fact]
