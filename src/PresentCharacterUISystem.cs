@@ -26,8 +26,7 @@ public class PresentCharacterUISystem : ParticularUISystem
 
         isActive = false;
 
-        // Subscribed in Awake but removed in OnDisable, so after one disable the handlers stay off
-        // even if the object is enabled again.
+        // Subscribed in Awake and removed in OnDestroy, so a disable and enable keeps the handlers.
         PlaySystem.CharacterChangeNotify += CharacterChange;
         Player.PlayerDamagedNotify += SystemUnActive;
         Player.PlayerRetryNotify += CharacterChange;
@@ -35,7 +34,7 @@ public class PresentCharacterUISystem : ParticularUISystem
         Player3.PresentWindowUpdateNotify += PresentWindowUpdate;
         Player5.PresentWindowUpdateNotify += PresentWindowUpdate;
     }
-    private void OnDisable()
+    private void OnDestroy()
     {
         PlaySystem.CharacterChangeNotify -= CharacterChange;
         Player.PlayerDamagedNotify -= SystemUnActive;
@@ -48,8 +47,9 @@ public class PresentCharacterUISystem : ParticularUISystem
 
     public override void EventOperation()
     {
-        // Every argument-less event flips the guide between shown and hidden.
-        isActive = !isActive;
+        // Every argument-less event flips the guide between shown and hidden; the guide hidden by
+        // damage counts as hidden.
+        isActive = !PresentWindows[currentCharacter].gameObject.activeSelf;
         if (isActive)
         {
             SystemActive();

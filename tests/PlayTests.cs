@@ -176,6 +176,11 @@ public class PlayTests
         Assert.Contains("rot=270", Game.Line(game.Shows[3], guide + "LightBrownGuide/SkillPage/Element"));
         Assert.NotNull(Game.Line(game.Shows[4], guide + "SkyblueGuide"));
         Assert.Null(Game.Line(game.Shows[4], guide + "LightBrownGuide"));
+
+        // Damage hides the guide; one Q shows it again.
+        var damaged = new Game().Play(Game.Enter + "Q\nhold LeftArrow 30\nshow\nQ\nshow\n");
+        Assert.Null(Game.Line(damaged.Shows[0], guide + "SkyblueGuide"));
+        Assert.NotNull(Game.Line(damaged.Shows[1], guide + "SkyblueGuide"));
     }
 
     [Fact]
