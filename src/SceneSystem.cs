@@ -102,6 +102,7 @@ public class SceneSystem : MonoBehaviour
             case SceneType.InitialScene:
                 
                 SceneManager.LoadScene(SceneName[SceneType.InitialScene]);
+                SwitchSceneComplete();
 
                 if (CurrentScene != SceneType.InitialScene && CurrentScene != SceneType.SelectServerScene)
                 {
@@ -126,8 +127,10 @@ public class SceneSystem : MonoBehaviour
                 AudioSystem.Component.MusicStop();
                 break;
             case SceneType.PresentServerScene:
+                SwitchSceneComplete();
                 break;
             case SceneType.RestoreServerScene:
+                SwitchSceneComplete();
                 break;
         }
 
