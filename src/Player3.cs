@@ -275,8 +275,7 @@ public class Player3 : PlayerJumpable
 			// 加速度交換
 			currentGravityAcceleration = Abs(currentGravityAcceleration)
 											* axisGravityDirection[GravityAxis];
-			// Cast to int truncates the terminal velocity's magnitude on every swap.
-			currentTerminalVelocity = (int)Abs(currentTerminalVelocity)
+			currentTerminalVelocity = Abs(currentTerminalVelocity)
 											* axisGravityDirection[GravityAxis];
 
 			skillUsingCount++;
