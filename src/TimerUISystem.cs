@@ -43,6 +43,13 @@ public class TimerUISystem : ParticularUISystem
         Player.PlayerRetryNotify += AllTimerReset;
     }
 
+    // Leaving the server destroys this system; its handlers go with it.
+    private void OnDestroy()
+    {
+        Player.PlayerDamagedNotify -= AllTimerReset;
+        Player.PlayerRetryNotify -= AllTimerReset;
+    }
+
     private void FixedUpdate()
     {
         // Each physics step shows and then decrements the count, so the text lags one tick behind.
