@@ -147,10 +147,11 @@ public static partial class Scenes
         // Rooms 1 and 2 side by side in groups 1 and 2; room 3 above room 2, room 4 right of room 2
         // and room 5 above room 4. Rooms 2 to 5 make one group in 하123; in 하135 room 5 has a group of its own.
         // The rooms are made first so that they wake before AreaSystem, as a script execution order would have it.
-        var rooms = new Area[5];
-        for (int id = 1; id <= 5; id++)
+        var centres = new (float x, float y)[] { (0, 0), (36, 0), (36, 20), (72, 0), (72, 20) };
+        var rooms = new Area[centres.Length];
+        for (int id = 1; id <= rooms.Length; id++)
         {
-            rooms[id - 1] = Make<Area>("Area" + id, null, id == 1 ? 0 : id <= 3 ? 36 : 72, id % 2 == 1 && id > 1 ? 20 : 0);
+            rooms[id - 1] = Make<Area>("Area" + id, null, centres[id - 1].x, centres[id - 1].y);
             Serialized(rooms[id - 1], "areaID", id);
         }
         var areas = Make<AreaSystem>("AreaSystem");
