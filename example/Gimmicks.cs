@@ -144,7 +144,7 @@ public static partial class Scenes
         box.size = new Vector2(1, 0.2f);
         box.offset = new Vector2(-0.5f, 0);
         beam.AddComponent<LaserSurface>().EffectTransform = Make("Effect", beam.transform).transform;
-        pad.LaserSurfacePronunciation = beam;
+        pad.LaserSurfaceObject = beam;
         return pad;
     }
 

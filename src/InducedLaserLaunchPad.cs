@@ -27,9 +27,9 @@ public class InducedLaserLaunchPad : LaserLaunchPad
     {
         base.Awake();
 
-        LaserSurfaceTF = LaserSurfacePronunciation.transform;
+        LaserSurfaceTF = LaserSurfaceObject.transform;
         // Keeps the pad's own collider from interacting with its beam's collider.
-        Physics2D.IgnoreCollision(GetComponent<Collider2D>(), LaserSurfacePronunciation.GetComponent<Collider2D>());
+        Physics2D.IgnoreCollision(GetComponent<Collider2D>(), LaserSurfaceObject.GetComponent<Collider2D>());
 
         angleLaserToPlayer = 0f;
         angularVelocity = 0f;
@@ -42,8 +42,8 @@ public class InducedLaserLaunchPad : LaserLaunchPad
         LaserArrowTransform.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
         LaserSurfaceTF.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
 
-        LaserSurfacePronunciation.GetComponent<LaserSurface>().EffectTransform.gameObject.SetActive(false);
-        LaserSurfacePronunciation.SetActive(false);
+        LaserSurfaceObject.GetComponent<LaserSurface>().EffectTransform.gameObject.SetActive(false);
+        LaserSurfaceObject.SetActive(false);
 
         // True means the beam is off; Update switches it on or off only when detection changes.
         rayAbort = true;
@@ -58,7 +58,7 @@ public class InducedLaserLaunchPad : LaserLaunchPad
                 LaserLaunchPadSR.sprite = NormalSprite;
                 LaserArrowTransform.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
                 LaserSurfaceTF.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
-                LaserSurfacePronunciation.SetActive(false);
+                LaserSurfaceObject.SetActive(false);
                 rayAbort = true;
             }
         }
@@ -67,7 +67,7 @@ public class InducedLaserLaunchPad : LaserLaunchPad
             if (rayAbort)
             {
                 LaserLaunchPadSR.sprite = ActiveSprite;
-                LaserSurfacePronunciation.SetActive(true);
+                LaserSurfaceObject.SetActive(true);
                 rayAbort = false;
             }
 

@@ -8,7 +8,7 @@ public class LaserLaunchPad : MonoBehaviour
     public Sprite NormalSprite;
     public Sprite ActiveSprite;
 
-    public GameObject LaserSurfacePronunciation;
+    public GameObject LaserSurfaceObject;
     public Transform LaserArrowTransform;
 
     /// <summary>

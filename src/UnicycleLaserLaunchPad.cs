@@ -24,7 +24,7 @@ public class UnicycleLaserLaunchPad : LaserLaunchPad
         base.Awake();
 
         LaserArrowTransform.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
-        LaserSurfacePronunciation.transform.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
+        LaserSurfaceObject.transform.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
 
         // Delays in seconds become FixedUpdate counts, e.g. 0.5 s at a FrameRate of 50 is 25
         // steps.
@@ -35,14 +35,14 @@ public class UnicycleLaserLaunchPad : LaserLaunchPad
 
     private void OnEnable()
     {
-        LaserSurfacePronunciation.GetComponent<LaserSurface>().EffectTransform.gameObject.SetActive(false);
-        LaserSurfacePronunciation.SetActive(false);
+        LaserSurfaceObject.GetComponent<LaserSurface>().EffectTransform.gameObject.SetActive(false);
+        LaserSurfaceObject.SetActive(false);
 
         // A delay no longer than the on time leaves the beam on for good and skips the timer.
         if (rayDelay <= rayResidualDelay)
         {
             LaserLaunchPadSR.sprite = ActiveSprite;
-            LaserSurfacePronunciation.SetActive(true);
+            LaserSurfaceObject.SetActive(true);
             nonDelay = true;
         }
         else
@@ -72,7 +72,7 @@ public class UnicycleLaserLaunchPad : LaserLaunchPad
                 if (currentCount > residualCount)
                 {
                     LaserLaunchPadSR.sprite = NormalSprite;
-                    LaserSurfacePronunciation.SetActive(false);
+                    LaserSurfaceObject.SetActive(false);
                     ray = false;
                     currentCount = 0;
                 }
@@ -82,7 +82,7 @@ public class UnicycleLaserLaunchPad : LaserLaunchPad
                 if (currentCount > rayCount)
                 {
                     LaserLaunchPadSR.sprite = ActiveSprite;
-                    LaserSurfacePronunciation.SetActive(true);
+                    LaserSurfaceObject.SetActive(true);
                     ray = true;
                     currentCount = 0;
                 }
