@@ -62,16 +62,16 @@ public class Player2 : Player
         }
         else if (isGetKeyDown[KeyCode.Space] && SkillUsePossible && skillUsingCount == -1)
         {
-            Packet createBorder = PacketCurator.RentalPacket(PacketCurator.Rentler.Player);
-            Vector2 maigomeneru = new Vector2(axisFixGazeDirection[AxSbyteX], axisFixGazeDirection[AxSbyteY]);
+            Packet newPacket = PacketCurator.RentalPacket(PacketCurator.Rentler.Player);
+            Vector2 fireDirection = new Vector2(axisFixGazeDirection[AxSbyteX], axisFixGazeDirection[AxSbyteY]);
 
-            createBorder.PacketTF.position = playerRB.position;
-            createBorder.PacketRB.velocity = maigomeneru * packetVelocity;
+            newPacket.PacketTF.position = playerRB.position;
+            newPacket.PacketRB.velocity = fireDirection * packetVelocity;
             // Vector2.Angle returns an unsigned angle from 0 to 180, so the sign comes from the
             // horizontal gaze; `| 1` treats a gaze of 0 as positive.
-            createBorder.PacketTF.localEulerAngles
-                = new Vector3(0, 0, Vector2.Angle(Vector2.up, maigomeneru) * (axisFixGazeDirection[AxSbyteX] | 1) * -1);
-            createBorder.RentlerID = gameObject.GetInstanceID();
+            newPacket.PacketTF.localEulerAngles
+                = new Vector3(0, 0, Vector2.Angle(Vector2.up, fireDirection) * (axisFixGazeDirection[AxSbyteX] | 1) * -1);
+            newPacket.RentlerID = gameObject.GetInstanceID();
             skillUsingCount++;
             AudioSystem.Component.AudioAllocation(AudioSystem.ChannelType.SFX_Player , AudioSystem.SourceType.PlayerSkillFireOrQuantumJumpFinish);
         }

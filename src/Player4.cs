@@ -76,7 +76,7 @@ public class Player4 : Player
 		// teleporting.
 		GetComponent<BoxCollider2D>().isTrigger = true;
 		// 球の半径・レイを飛ばす方向・レイの飛ばす長さ・精査するレイヤー名
-		RaycastHit2D front = Physics2D.CircleCast(playerRB.position,
+		RaycastHit2D startPointHit = Physics2D.CircleCast(playerRB.position,
 													initRayDistance,
 													Vector2.zero,
 													0
@@ -85,10 +85,10 @@ public class Player4 : Player
 		// Scaleが一定になったのでワールド座標とローカル座標が一致
 		// ローカルポジション => 親からの相対位置
 		// ワールドポジション => ワールド座標での絶対位置
-		if ( front.collider != null ) {
+		if ( startPointHit.collider != null ) {
 			// Snaps onto the nearest marked box within initRayDistance at start; if none, the
 			// player stays put.
-			playerRB.position = front.collider.gameObject.transform.position;
+			playerRB.position = startPointHit.collider.gameObject.transform.position;
 		} else {
 			Debug.Log(	"Start Point Not Found");	// スタートポイントを見つけられませんでした
 		}
@@ -134,12 +134,12 @@ public class Player4 : Player
 			axisFixGazeDirection[AxSbyteX] = x;
 			axisFixGazeDirection[AxSbyteY] = y;
 
-			Vector2 ocean = new Vector2(x, y);
+			Vector2 teleportDirection = new Vector2(x, y);
 
 			// Ray starts just outside the player's own edge so it does not hit the box the player
 			// stands on.
-			detectRay = Physics2D.Raycast(playerRB.position + ocean * rayPosWeight,
-										   ocean,
+			detectRay = Physics2D.Raycast(playerRB.position + teleportDirection * rayPosWeight,
+										   teleportDirection,
 										   rayDistance,
 										   LayerMask.GetMask(MoveableBoxName, "Platform")
 										);     
