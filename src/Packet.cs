@@ -55,10 +55,10 @@ public class Packet : MonoBehaviour
             {
                 // A stationary packet gives a zero direction, so the burst then sits on the
                 // packet.
-                Vector3 PacketToCollisionV2 = PacketRB.velocity.normalized;
+                Vector3 PacketToCollisionVector = PacketRB.velocity.normalized;
                 for (int i = 0; i < 3; i++)
                 {
-                    ParticleSystem.EruptionEffect(PacketTF.position + PacketToCollisionV2 * collisionPositionWeight, PacketToCollisionV2 * -1, PacketSR.color, 8.0f, 0.5f, 0.2f, 0.02f);
+                    ParticleSystem.EruptionEffect(PacketTF.position + PacketToCollisionVector * collisionPositionWeight, PacketToCollisionVector * -1, PacketSR.color, 8.0f, 0.5f, 0.2f, 0.02f);
                 }
 
                 // Returned before damage is applied, so the packet is already disabled and queued.

@@ -44,7 +44,7 @@ public class PacketStripCurator : MonoBehaviour
         PacketStripQueue = new Queue<PacketStrip>(allPacketStrips);
     }
 
-    PacketStrip CreatePacket()
+    PacketStrip CreatePacketStrip()
     {
         return Instantiate(PacketStripModel, transform).GetComponent<PacketStrip>();
     }
@@ -63,7 +63,7 @@ public class PacketStripCurator : MonoBehaviour
         }
         else
         {
-            P = ThisComponent.CreatePacket();
+            P = ThisComponent.CreatePacketStrip();
         }
         P.gameObject.SetActive(true);
 

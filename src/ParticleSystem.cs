@@ -50,7 +50,7 @@ public class ParticleSystem : MonoBehaviour
     }
 
     //Particle의 새 객체 생성
-    private Particle CreatePacket()
+    private Particle CreateParticle()
     {
         // Grows the pool when it is empty; new particles are parented here and are queued only
         // after being returned.
@@ -215,12 +215,12 @@ public class ParticleSystem : MonoBehaviour
 
         // Subtracted so the trail covers only the gap between the two player positions;
         // TeleportMinScale keeps a short or purely one-axis jump visible.
-        float CivilPlayerSize = 1.42f;
+        float PlayerSize = 1.42f;
 
         float residualDelay = 0.5f;
 
-        ParticleScale.x = Mathf.Max(Mathf.Abs(FromPosition.x - ToPosition.x) - CivilPlayerSize, TeleportMinScale);
-        ParticleScale.y = Mathf.Max(Mathf.Abs(FromPosition.y - ToPosition.y) - CivilPlayerSize, TeleportMinScale);
+        ParticleScale.x = Mathf.Max(Mathf.Abs(FromPosition.x - ToPosition.x) - PlayerSize, TeleportMinScale);
+        ParticleScale.y = Mathf.Max(Mathf.Abs(FromPosition.y - ToPosition.y) - PlayerSize, TeleportMinScale);
 
         Particle ParticleInstance = RentalParticle();
         ParticleInstance.ParticleTF.position = DrawPosition;
@@ -233,22 +233,22 @@ public class ParticleSystem : MonoBehaviour
     //Particle 대여
     public static Particle RentalParticle()
     {
-        Particle RentalPacket;
+        Particle ParticleInstance;
         if (ThisComponent.ParticleQueue.Count > 0)
         {
-            RentalPacket = ThisComponent.ParticleQueue.Dequeue();
+            ParticleInstance = ThisComponent.ParticleQueue.Dequeue();
         }
         else
         {
-            RentalPacket = ThisComponent.CreatePacket();
+            ParticleInstance = ThisComponent.CreateParticle();
         }
 
-        RentalPacket.gameObject.SetActive(true);
+        ParticleInstance.gameObject.SetActive(true);
         // Callers overwrite this afterwards; it only clears the position the particle was parked
         // at while pooled.
-        RentalPacket.ParticleTF.position = Vector3.zero;
+        ParticleInstance.ParticleTF.position = Vector3.zero;
 
-        return RentalPacket;
+        return ParticleInstance;
     }
 
     //Particle 반환
