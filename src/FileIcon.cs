@@ -38,7 +38,7 @@ public class FileIcon : SelectOptionUI
             }
 
             // Fill shrinks as pieces are collected: 3 of 12 pieces gives 1 - 0.25 = 0.75.
-            ProgressImage.fillAmount = 1 - (float)temp.collectPieceCount / (float)SinabroSystem.AllPieceCount;
+            ProgressImage.fillAmount = 1 - (float)temp.collectPieceCount / SinabroSystem.AllPieceCount;
             SetPlayFomulaImageFillAmount(temp.playFomula);
         }
     }

@@ -39,8 +39,8 @@ public class InducedLaserLaunchPad : LaserLaunchPad
     private void OnEnable()
     {
         LaserLaunchPadSR.sprite = NormalSprite;
-        LaserArrowTransform.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
-        LaserSurfaceTF.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
+        LaserArrowTransform.localEulerAngles = new Vector3(0, 0, Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
+        LaserSurfaceTF.localEulerAngles = new Vector3(0, 0, Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
 
         LaserSurfaceObject.GetComponent<LaserSurface>().EffectTransform.gameObject.SetActive(false);
         LaserSurfaceObject.SetActive(false);
@@ -56,8 +56,8 @@ public class InducedLaserLaunchPad : LaserLaunchPad
             if (!rayAbort)
             {
                 LaserLaunchPadSR.sprite = NormalSprite;
-                LaserArrowTransform.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
-                LaserSurfaceTF.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
+                LaserArrowTransform.localEulerAngles = new Vector3(0, 0, Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
+                LaserSurfaceTF.localEulerAngles = new Vector3(0, 0, Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
                 LaserSurfaceObject.SetActive(false);
                 rayAbort = true;
             }

@@ -154,7 +154,7 @@ public class ParticleSystem : MonoBehaviour
         // diffractionConst scales a quarter turn: 0.5 gives a random deviation of up to 45 degrees
         // either way.
         float EruptionRandVal = Random.Range(diffractionConst * 90 * -1, diffractionConst * 90);
-        float CurrentDelay = (float)(basicResidualDelay + Random.Range(residualRangeConst * -1, residualRangeConst));
+        float CurrentDelay = basicResidualDelay + Random.Range(residualRangeConst * -1, residualRangeConst);
         Vector3 RotationVector = Vector3.zero;
         Vector2 MoveVelocity = Vector2.zero;
 

@@ -24,8 +24,8 @@ public class PerceivePlateSuite : MonoBehaviour
 
     private void Update()
     {
-        currentDirectionX = Player.AxisFixGazeDirection[(int)Player.AxSbyteX];
-        currentDirectionY = Player.AxisFixGazeDirection[(int)Player.AxSbyteY];
+        currentDirectionX = Player.AxisFixGazeDirection[Player.AxSbyteX];
+        currentDirectionY = Player.AxisFixGazeDirection[Player.AxSbyteY];
 
         if (perceiveDirectionX != currentDirectionX)
         {

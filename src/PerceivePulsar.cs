@@ -50,7 +50,7 @@ public class PerceivePulsar : MonoBehaviour
         moveCount = (int)Mathf.Round((moveDistance / moveVelocity) * SinabroSystem.FrameRate);
         currentMoveCount = 1;
 
-        AngleVector = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(moveDirection, moveAxis)]);
+        AngleVector = new Vector3(0, 0, Player.AxDirToAngle[Player.SetAD(moveDirection, moveAxis)]);
     }
 
     private void OnEnable()

@@ -86,29 +86,29 @@ public class Player8 : Player
         // spacebar 는 8능
 
         // Y축
-        axisTargetVelocity[(int)AxSbyteY] =
+        axisTargetVelocity[AxSbyteY] =
             (basicVelocity + BoolToSbyte[isGetKey[KeyCode.LeftShift]] * decelerationWeight);
 
         // Y축 가중치에 따른 방향 설정.
-        if (axisKeyWeight[(int)AxSbyteY] != 0)
+        if (axisKeyWeight[AxSbyteY] != 0)
         {
-            axisFixGazeDirection[(int)AxSbyteY] =
+            axisFixGazeDirection[AxSbyteY] =
                 (sbyte)
-                Mathf.Abs(axisKeyWeight[(int)AxSbyteY]);
+                Mathf.Abs(axisKeyWeight[AxSbyteY]);
         }
 
 
         // X축
-        if (axisKeyWeight[(int)AxSbyteX] != 0)
+        if (axisKeyWeight[AxSbyteX] != 0)
         {
-            axisFixGazeDirection[(int)AxSbyteX] = axisKeyWeight[(int)AxSbyteX];
+            axisFixGazeDirection[AxSbyteX] = axisKeyWeight[AxSbyteX];
 
             // 회전 각도 설정.
             targetZangle +=
                 angularBasicVelocity *
-                axisKeyWeight[(int)AxSbyteX] *
+                axisKeyWeight[AxSbyteX] *
                 -1 *
-                (axisKeyWeight[(int)AxSbyteY] | 1);
+                (axisKeyWeight[AxSbyteY] | 1);
 
 
             // 각도가 360도가 넘는 경우 초기화 
@@ -132,11 +132,11 @@ public class Player8 : Player
         }
 
         // 방향 이동 조정.
-        axisTargetVelocity[(int)AxSbyteY] *= axisKeyWeight[(int)AxSbyteY];
+        axisTargetVelocity[AxSbyteY] *= axisKeyWeight[AxSbyteY];
 
         // 가속 계수를 이용해 타겟 속도로 보정.
         SettingMoveVelocity(ref currentCompositVelocity,
-            ref axisTargetVelocity[(int)AxSbyteY], acceleration);
+            ref axisTargetVelocity[AxSbyteY], acceleration);
 
         // y축 가속 계수 수치에 따른 이동 수치 갱신.
         currentVelocity.x = 

@@ -98,7 +98,7 @@ public class PlayerJumpable : Player
         if (GravityAxis != AxSbyteO)
         {
 
-            gravityRayDirection = axisGravityDirection[(int)GravityAxis];
+            gravityRayDirection = axisGravityDirection[GravityAxis];
             //y
             gravityRayDistance = ((GravityAxis == AxSbyteX) ? currentVelocity.x : currentVelocity.y) * gravityRayDirection * 0.08f;
 
@@ -122,7 +122,7 @@ public class PlayerJumpable : Player
 
     protected void SetJumpDirection()
     {
-        JumpDirection = (sbyte)(axisGravityDirection[(int)GravityAxis] * -1);
+        JumpDirection = (sbyte)(axisGravityDirection[GravityAxis] * -1);
     }
 
 

@@ -9,7 +9,7 @@ public class PresentCharacterElement : MonoBehaviour
         Vector3 t_Vec = Vector3.zero;
         if (Player.GravityAxis != Player.AxSbyteO)
         {
-            t_Vec.z = Player.AxDirToAngle[Player.SetAD(Player.AxisGravityDirection[(int)Player.GravityAxis], Player.GravityAxis)];
+            t_Vec.z = Player.AxDirToAngle[Player.SetAD(Player.AxisGravityDirection[Player.GravityAxis], Player.GravityAxis)];
         }
         else
         {

@@ -316,7 +316,7 @@ public class Server : MonoBehaviour
         bf.Serialize(ServerFile, ServerInfo.StartPosition);
 
         Tmpbytes.Initialize();
-        Tmpbytes = BitConverter.GetBytes((int)ServerInfo.StartAreaID);
+        Tmpbytes = BitConverter.GetBytes(ServerInfo.StartAreaID);
         ServerFile.Write(Tmpbytes, 0, size);
 
         // Server Area

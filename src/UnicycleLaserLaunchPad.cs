@@ -23,8 +23,8 @@ public class UnicycleLaserLaunchPad : LaserLaunchPad
     {
         base.Awake();
 
-        LaserArrowTransform.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
-        LaserSurfaceObject.transform.localEulerAngles = new Vector3(0, 0, (int)Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
+        LaserArrowTransform.localEulerAngles = new Vector3(0, 0, Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
+        LaserSurfaceObject.transform.localEulerAngles = new Vector3(0, 0, Player.AxDirToAngle[Player.SetAD(rayDirection, rayAxis)]);
 
         // Delays in seconds become FixedUpdate counts, e.g. 0.5 s at a FrameRate of 50 is 25
         // steps.
