@@ -114,7 +114,7 @@ public class AudioSystem : MonoBehaviour
 
         source.clip = AudioClips[(int)sourceType];
         // Only music loops; sound effects play once.
-        source.loop = (channelType == ChannelType.Music) ? true : false;
+        source.loop = channelType == ChannelType.Music;
         source.Play();
     }
     public void AudioAllocation(Server.ServerForm serverForm)

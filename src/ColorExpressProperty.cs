@@ -45,6 +45,6 @@ public class ColorExpressProperty : SettingWindowProperty
 
     private void SetCheckBoxActive()
     {
-        CheckEffect.SetActive(currentColorExpress ? true : false);
+        CheckEffect.SetActive(currentColorExpress);
     }
 }

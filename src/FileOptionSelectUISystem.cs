@@ -83,7 +83,7 @@ public class FileOptionSelectUISystem : ParticularUISystem
         FileOptionSelectWindowButtons[FileOptionSelectWindowButton.Option.WriteOff].gameObject.SetActive(on3);
 
         // Generate is the default selection for an empty slot, WriteOn for a used one.
-        BasicSelectOption = on1 ? FileOptionSelectWindowButtons[FileOptionSelectWindowButton.Option.Generate] : BasicSelectOption = FileOptionSelectWindowButtons[FileOptionSelectWindowButton.Option.WriteOn];
+        BasicSelectOption = on1 ? FileOptionSelectWindowButtons[FileOptionSelectWindowButton.Option.Generate] : FileOptionSelectWindowButtons[FileOptionSelectWindowButton.Option.WriteOn];
     }
     
     private void SystemActive()

@@ -11,7 +11,7 @@ public class LoadSystem : MonoBehaviour
 
         foreach (GameObject i in GameObject.FindObjectsOfType<GameObject>())
         {
-            if (i.transform.parent == null && i.gameObject.GetInstanceID() != LoadSystemID)
+            if (i.transform.parent == null && i.GetInstanceID() != LoadSystemID)
             {
                 SceneSystem.Component.TryReservationObject(SceneSystem.SceneType.ServerScene, i);
             }

@@ -46,6 +46,6 @@ public class ParticleEffectProperty : SettingWindowProperty
 
     private void SetCheckBoxActive()
     {
-        CheckEffect.SetActive(currentParticleEffect ? true : false);
+        CheckEffect.SetActive(currentParticleEffect);
     }
 }

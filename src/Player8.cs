@@ -169,10 +169,7 @@ public class Player8 : Player
             skillUsingCount++;
 
             // 덕담 사운드 재생.
-            AudioSystem.ChannelType type = AudioSystem.ChannelType.SFX_Player;
-            AudioSystem.SourceType source = AudioSystem.SourceType.PlayerSkillDeokdam;
-
-            AudioSystem.Component.AudioAllocation(type, source);
+            AudioSystem.Component.AudioAllocation(AudioSystem.ChannelType.SFX_Player, AudioSystem.SourceType.PlayerSkillDeokdam);
         }
     }
 

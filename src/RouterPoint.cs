@@ -88,10 +88,7 @@ public class RouterPoint : MonoBehaviour
                     PlaySystem.Component.ServerInformationModify(ServerInformation.OffsetType.RouterPoint, ID, RouterPointInfo);
                 }
 
-                AudioSystem.ChannelType type = AudioSystem.ChannelType.SFX_Other;
-                AudioSystem.SourceType source = AudioSystem.SourceType.RouterPointActive;
-
-                AudioSystem.Component.AudioAllocation(type, source);
+                AudioSystem.Component.AudioAllocation(AudioSystem.ChannelType.SFX_Other, AudioSystem.SourceType.RouterPointActive);
 
                 this.GetComponent<SpriteRenderer>().sprite = ActiveSprite;
 

@@ -40,11 +40,10 @@ public class SceneSystem : MonoBehaviour
 
     public SceneSystem()
     {
-        List<SceneType> ScenePriority = new List<SceneType>();
+        ScenePriority = new List<SceneType>();
         ScenePriority.Add(SceneType.InitialScene);
         ScenePriority.Add(SceneType.SelectServerScene);
         ScenePriority.Add(SceneType.ServerScene);
-        this.ScenePriority = ScenePriority;
     }
 
     private void Awake()

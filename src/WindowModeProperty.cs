@@ -47,6 +47,6 @@ public class WindowModeProperty : SettingWindowProperty
 
     private void SetCheckBoxActive()
     {
-        CheckEffect.SetActive(currentWindowMode ? true : false);
+        CheckEffect.SetActive(currentWindowMode);
     }
 }
