@@ -69,7 +69,7 @@ public class PacketStripCurator : MonoBehaviour
 
         // settings
         SpareVector = AxDirToVec2[SetAD(randomDirection, randomAxis)] * (packetStripMoveDistance / 2.0f) * -1;
-        if(randomAxis == 0)
+        if(randomAxis == Axis.X)
         {
             // The cross-axis offset stays within 80% of the area so strips are not spawned at the
             // very edge.

@@ -305,9 +305,9 @@ public abstract class Player : MonoBehaviour
         else
         {
             changeEffect.gameObject.SetActive(true);
-            // The colour swap is delayed by half of activeCount, read as 60-per-second frames; for
+            // The colour swap is delayed by half of activeCount, read as frames at FrameRate; for
             // example 30 gives 0.25 s. A retry applies the colour at once instead.
-            Invoke("ChangeColorReflect", (changeEffect.activeCount / 2f) / 60f);
+            Invoke("ChangeColorReflect", (changeEffect.activeCount / 2f) / SinabroSystem.FrameRate);
         }
     }
     public void ChangeColorReflect()

@@ -32,11 +32,11 @@ public class ServerPiece : MonoBehaviour
 
         if (ServerPieceInfo.collectCharacter != Player.CharacterType.Unoffered)
         {
-            gameObject.GetComponent<SpriteRenderer>().color = new Color(255f, 255f, 255f, 0f) / 255f;
+            gameObject.GetComponent<SpriteRenderer>().color = ColorProperty.UnactiveAlpha;
         }
         else
         {
-            gameObject.GetComponent<SpriteRenderer>().color = new Color(255f, 255f, 255f, 255f) / 255f;
+            gameObject.GetComponent<SpriteRenderer>().color = ColorProperty.ActiveAlpha;
         }
 
         gameObject.GetComponent<SpriteRenderer>().sprite = NormalSprite;
@@ -56,7 +56,7 @@ public class ServerPiece : MonoBehaviour
             AudioSystem.Component.AudioAllocation(AudioSystem.ChannelType.SFX_Other, AudioSystem.SourceType.ServerPieceCollect);
 
             gameObject.GetComponent<SpriteRenderer>().sprite = ActiveSprite;
-            gameObject.GetComponent<SpriteRenderer>().color = new Color(255f, 255f, 255f, 0f) / 255f;
+            gameObject.GetComponent<SpriteRenderer>().color = ColorProperty.UnactiveAlpha;
 
             UISystem.Component.EventOperation(UISystem.Type.Notification, NotificationUISystem.NotificationType.ServerPieceCollect);
         }
