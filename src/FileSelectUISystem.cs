@@ -36,16 +36,16 @@ public class FileSelectUISystem : ParticularUISystem
             icons[i] = IconListTransform.GetChild(i).gameObject.GetComponent<FileIcon>();
         }        
 
-        int temp = 0;
+        int index = 0;
         foreach (SinabroSystem.FileType type in System.Enum.GetValues(typeof(SinabroSystem.FileType)))
         {
             // The 공 value is skipped and gets no icon.
             if (type == SinabroSystem.FileType.공) continue;
 
-            icons[temp].OfferedFile = type;
-            icons[temp].InitializeIcon();
-            FileIcons.Add(type, icons[temp]);
-            temp++;
+            icons[index].OfferedFile = type;
+            icons[index].InitializeIcon();
+            FileIcons.Add(type, icons[index]);
+            index++;
         }
 
         FileWindow.SetActive(false);
