@@ -59,7 +59,8 @@ public class PacketDevice : MonoBehaviour
             UpMuzzle.SetActive(false);
         }
 
-        // The object's instance ID marks packets this device sent, so its own collider and receiver ignore them.
+        // The object's instance ID marks packets this device sent, so its own collider and receiver
+        // ignore them.
         DeviceID = gameObject.GetInstanceID();
         DeviceTransform = GetComponent<Transform>();
     }
