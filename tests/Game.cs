@@ -5,6 +5,9 @@ using System.Linq;
 using System.Text;
 using Xunit;
 
+// Tests run one at a time, so that Mono's test host runs one game process at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>Plays the example program in a fresh process with a key script and a fresh save folder.</summary>
 public sealed class Game
 {
